@@ -16,6 +16,11 @@ public class Boom : MonoBehaviour {
 	void Update () {
 	}
 
+    void OnCollisionEnter2D(Collision2D collision)
+    {
+        if (collision.relativeVelocity.magnitude > RelativeVelocityRequired) makeBoom();
+    }
+
     public void makeBoom()
     {
         // Deactivated first so the object vanishes as the explosion appears in its place.

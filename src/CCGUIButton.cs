@@ -37,14 +37,14 @@ public class CCGUIButton : MonoBehaviour {
 	void OnDrag (Vector2 delta) {      
 		// Only the "DragScreen" object pans, and only while no button or direction is in use, no
 		// message shows and the level runs.
-		if( CCGUI.Instance().GUIused == false && CCGUI.Instance().GUIButtonUsed == false && this.name.Equals("DragScreen")  && CCTaskManager.Instance().isShowingMessage == false && CCLevelController.Instance().levelState == GameinstanceState.RUNNING) {	
+		if( CCGUI.Instance().GUIused == false && CCGUI.Instance().GUIButtonUsed == false && this.name.Equals("DragScreen")  && CCTaskManager.Instance().isShowingMessage == false && CCLevelController.Instance().levelState == LevelState.RUNNING) {	
             CCCamera.Instance().DeltaFollowPoint(delta);
             CCGUI.Instance().GUIDrag = true;
         }
 	}
 
 	private void OnClick(){      
-		if( CCTaskManager.Instance().isShowingMessage == false && CCLevelController.Instance().levelState == GameinstanceState.RUNNING) {	
+		if( CCTaskManager.Instance().isShowingMessage == false && CCLevelController.Instance().levelState == LevelState.RUNNING) {	
 			switch (this.name) {
                 case "Pause":
                     CCLevelController.Instance().MakePause(true);

@@ -100,7 +100,7 @@ public class CCLevelController : MonoBehaviour
         }
         else
         {
-            levelState = LevelState.PLAY;
+            levelState = LevelState.RUNNING;
             CCPopupManager.Instance().SetWindow(PopUpType.NONE);
             Time.timeScale = 1;
             CCGUI.Instance().SetGUIVisibilty(true);

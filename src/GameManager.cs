@@ -587,14 +587,14 @@ public class GameManager : MonoBehaviour
                         break;
 
                     case GameState.GAME:
-                        // Back toggles pause. Level states other than PAUSE and PLAYING ignore it.
+                        // Back toggles pause. Level states other than PAUSE and RUNNING ignore it.
                         if(CCLevelController.Instance().levelState == LevelState.PAUSE)
                         {
                             CCLevelController.Instance().MakePause(false);
                         }
                         else
                         {
-                            if (CCLevelController.Instance().levelState == LevelState.PLAYING)
+                            if (CCLevelController.Instance().levelState == LevelState.RUNNING)
                             {
                                 CCLevelController.Instance().MakePause(true);
                             }

@@ -192,7 +192,7 @@ public class CCGUI : MonoBehaviour {
 		VCAnalogJoystickBase joystick = VCAnalogJoystickBase.GetInstance("bla");
 		VCDPadBase vcANaloga = VCDPadBase.GetInstance("JoystickDigital");
         // Input is only forwarded while the level runs; otherwise GUIused keeps its last value.
-        if (vcANaloga && CCLevelController.Instance().levelState == GameinstanceState.RUNNING)
+        if (vcANaloga && CCLevelController.Instance().levelState == LevelState.RUNNING)
         {
 		    bool inputUsed = false;
 		    if(vcANaloga.Left)

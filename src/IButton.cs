@@ -1,0 +1,7 @@
+/// <summary>
+/// A target that a CCButton switches on and off.
+/// </summary>
+public interface IButton
+{
+	void OnButton(bool pIsOn);
+}
