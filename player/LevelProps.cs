@@ -7,13 +7,14 @@ public static class LevelProps
     /// <summary>Builds the props (roots at x >= 40, see /work/coord/LEVEL.md); returns {type goal, generic goal, vehicle goal}.</summary>
     public static CCGoal[] Build(CCVehicle[] vehicles)
     {
-        // Loads: a damageable load (its handle forwards hits through CollisionHelperLoad) and a bomb.
+        // Loads: a damageable load, and a bomb whose fuse forwards hits through CollisionHelperLoad.
         CCLoadNormal load = Load<CCLoadNormal>("Load", 44, LoadType.NORMAL);
         load.explosion = Explosion("Explosion", load.transform, 0, false);
-        GameObject handle = Obj("Handle", load.transform, 0, 0.65f);
-        Box(handle, 0.4f, 0.3f, false);
-        handle.AddComponent<CollisionHelperLoad>().load = load;
-        Load<CCBombNormal>("Bomb", 48, LoadType.BOMB).Spawn = Explosion("BombExplosion", null, 48, true);
+        CCBombNormal bomb = Load<CCBombNormal>("Bomb", 48, LoadType.BOMB);
+        bomb.Spawn = Explosion("BombExplosion", null, 48, true);
+        GameObject fuse = Obj("Fuse", bomb.transform, 0, 0.65f);
+        Box(fuse, 0.2f, 0.3f, false);
+        fuse.AddComponent<CollisionHelperLoad>().load = bomb;
 
         // Goals: type goal with four edges, generic goal counting one load, vehicle goal (no freezing or snapping), brick wall.
         CCGoalType typeGoal = Goal<CCGoalType>("GoalType", 52);
@@ -43,8 +44,9 @@ public static class LevelProps
         // Mechanics: buttons in a row at y -10, their targets above them.
         PElevator elevator = Mover<PElevator>("Elevator", 44, "height", 3f, true);
         elevator.elevatorType = PElevator.ElevatorType.UPNDOWN;
-        LineRendererHelper cable = Obj("Cable", elevator.transform, 0, 0).AddComponent<LineRendererHelper>();
-        cable.gameObject.AddComponent<LineRenderer>();
+        GameObject cableObject = Obj("Cable", elevator.transform, 0, 0);
+        cableObject.AddComponent<LineRenderer>();
+        LineRendererHelper cable = cableObject.AddComponent<LineRendererHelper>();
         cable.positions = new[] { elevator.transform, elevator.transform.Find("Lift") };
         Button("ButtonElevator", 44, elevator.gameObject);
         PPlattform platform = Mover<PPlattform>("Platform", 52, "height", 4f, true);
@@ -88,7 +90,7 @@ public static class LevelProps
         Sound(barrel, "Explosion");
         Boom boom = barrel.AddComponent<Boom>();
         boom.RelativeVelocityRequired = 3;
-        boom.Spawn = Explosion("BarrelExplosion", fx.transform, -4, false);
+        boom.Spawn = Explosion("BarrelExplosion", fx.transform, 0, false);
         GameObject ground = Obj("Ground", null, 60, 7);
         ground.AddComponent<PolygonCollider2D>().points = new[] { new Vector2(-4, -1), new Vector2(4, -1), new Vector2(3, 1), new Vector2(0, 2), new Vector2(-3, 1) };
         ground.AddComponent<MeshRenderer>();

@@ -192,7 +192,7 @@ public class CCHelicopter : CCVehicle {
 		{
 			// While steering, the target is 2, so the rotor pitch rises above idle.
 			should_v2 = 2;
-			SetVolumeSeil(current_v2);
+			SetVolume(current_v2);
 			SetPitch(current_v2);
 		}
 	}

@@ -107,6 +107,11 @@ public class PropsTests
         Assert.True(Active("CCPopupManager/GameOver"));
         Assert.False(Active("Load/Explosion"));     // the smoke hides when its animation is done
 
+        Commands.Move("Crate", 48, 1.3f);                          // onto the bomb's fuse, which forwards the hit
+        Commands.Push("Crate", 0, -3);
+        Commands.Wait(0.05f);
+        Commands.Move("Crate", 74, 0);
+        Near(0.2f, Get<CCBombNormal>("Bomb").damage, 0.001f);
         HitFromBelow("Bomb", 15);
         Assert.False(Active("Bomb"));
         Assert.True(Active("BombExplosion"));
@@ -242,6 +247,8 @@ public class PropsTests
         var ends = (Vector3[])typeof(LineRenderer).GetField("positions", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(line);
         Assert.Equal(new Vector3(44, -4, 0), ends[1]);
 
+        tk2dSprite select = Get<tk2dSprite>("CCTruck/VehicleSelect/Button");        // VehicleSelectFade: fades as it grows
+        Assert.True(select.color.a < 1 && select.scale.x > 0.35f);
         Assert.Equal(5000, Get<MeshRenderer>("Water").sharedMaterial.renderQueue);   // SetRenderQueue
         Assert.Equal(9, Get<MeshFilter>("Ground").sharedMesh.triangles.Length);       // EasyPolyDraw: 5 points, 3 triangles
         Assert.Equal(0, EngineHost.ExceptionCount);
@@ -302,6 +309,30 @@ public class PropsTests
         Commands.Move("Load", 44, 0);
         Commands.Wait(0.1f);
         Assert.True(Get<CCGoalGeneric>("GoalGeneric").solved);
+        Assert.Equal(0, EngineHost.ExceptionCount);
+    }
+
+    // The elevator's other modes: automatic shuttles on its own with a wait at each end; one direction goes back when released.
+    [Fact]
+    public void Elevator_AutomaticShuttlesAndOneDirectionReturns()
+    {
+        Level();
+        Transform lift = GameObject.Find("Elevator/Lift").transform;
+        Commands.Set("Elevator", "PElevator.elevatorType", "AUTOMATIC");
+        Commands.Wait(3.5f);
+        Near(-3, lift.position.y, 0.001f);                        // at the top, waiting 2 s
+        Assert.True(Active("Elevator/Signal/Green"));
+        Commands.Wait(2.5f);
+        Near(-4, lift.position.y, 0.15f);                          // on its way down
+
+        Commands.Set("Elevator", "PElevator.elevatorType", "ONEDIRECTION");
+        Commands.Wait(2.5f);
+        Near(-6, lift.position.y, 0.001f);                        // released: back at the bottom, signal off
+        Assert.True(Active("Elevator/Signal/Red"));
+        Commands.Move("Crate", 44, -9.5f);
+        Commands.Wait(1);
+        Near(-5, lift.position.y, 0.15f);
+        Assert.True(Active("Elevator/Signal/Green"));
         Assert.Equal(0, EngineHost.ExceptionCount);
     }
 

@@ -51,6 +51,8 @@ public class VehicleTests
         return value;
     }
 
+    static void Near(float expected, float actual, float within = 0.1f) { Assert.InRange(actual, expected - within, expected + within); }
+
     static float Speed(HingeJoint2D j) { return j.motor.motorSpeed; }
     static float Speed(SliderJoint2D j) { return j.motor.motorSpeed; }
 
@@ -82,13 +84,14 @@ public class VehicleTests
         Assert.InRange(wheels[1].motor.motorSpeed, 100f, 300f);
         Let("Left");
 
-        // The d-pad arrows fly the helicopter, whose rotor pitch rises while it is steered.
+        // The d-pad arrows fly the helicopter, whose rotor pitch and volume rise while it is steered.
         CCHelicopter heli = Select<CCHelicopter>();
         Commands.Wait(1);
         Assert.Equal(1f, heli.audioSource.pitch, 1);
         Hold("RightArrow", 1);
         Assert.True(heli.GetComponent<Rigidbody2D>().velocity.x > 1);
         Assert.True(heli.audioSource.pitch > 1.9f);
+        Assert.True(heli.audioSource.volume > 1.9f);
         Let("RightArrow");
         Assert.Equal(0, EngineHost.ExceptionCount);
     }
@@ -138,35 +141,35 @@ public class VehicleTests
         Enter();
         CCCrane crane = Select<CCCrane>();
         float length = crane.anchor.distance;
-        Assert.Equal(length + 1.25f, While("DownArrow", () => crane.anchor.distance, 1), 1);
-        Assert.Equal(length + 0.625f, While("UpArrow", () => crane.anchor.distance, 0.5f), 1);
+        Near(length + 1.25f, While("DownArrow", () => crane.anchor.distance, 1));
+        Near(length + 0.625f, While("UpArrow", () => crane.anchor.distance, 0.5f));
         Assert.Equal(75f, While("LeftArrow", () => Speed(crane.slider)));
-        Assert.Equal(crane.maxDistance, While("DownArrow", () => crane.anchor.distance, 4), 1);
+        Near(crane.maxDistance, While("DownArrow", () => crane.anchor.distance, 4));
 
         CCCraneMove craneMove = Select<CCCraneMove>();
         length = craneMove.anchor.distance;
-        Assert.Equal(length + 0.5f, While("Release", () => craneMove.anchor.distance, 1), 1);
-        Assert.Equal(length, While("Drag", () => craneMove.anchor.distance, 1), 1);
+        Near(length + 0.5f, While("Release", () => craneMove.anchor.distance, 1));
+        Near(length, While("Drag", () => craneMove.anchor.distance, 1));
         Assert.Equal(20f, While("LeftArrow", () => Speed(craneMove.arm02)));
         Assert.Equal(-20f, While("RightArrow", () => Speed(craneMove.arm03)));
         Assert.Equal(20f, While("UpArrow", () => Speed(craneMove.arm01)));
 
         CCWreckingBall ball = Select<CCWreckingBall>();
         length = ball.anchor.distance;
-        Assert.Equal(length + 0.5f, While("Release", () => ball.anchor.distance, 1), 1);
+        Near(length + 0.5f, While("Release", () => ball.anchor.distance, 1));
         Assert.Equal(30f, While("UpArrow", () => Speed(ball.arm01)));
-        Assert.Equal(-30f, While("RightArrow", () => Speed(ball.arm02) + Speed(ball.arm03) - Speed(ball.arm02)));
+        Assert.Equal(-60f, While("RightArrow", () => Speed(ball.arm02) + Speed(ball.arm03)));
 
-        // Lift and thrust push the helicopter; its speed stays capped at 3.
+        // Lift and thrust push the helicopter; each step its speed is capped at 3 before that step's push (32 × 0.02 up).
         CCHelicopter heli = Select<CCHelicopter>();
         Rigidbody2D body = heli.GetComponent<Rigidbody2D>();
-        Assert.Equal(3f, While("UpArrow", () => body.velocity.y, 1), 3);
+        Near(3.64f, While("UpArrow", () => body.velocity.y, 2), 0.001f);
         Hold("LeftArrow", 1);
         Assert.True(body.velocity.x < -2);
-        Assert.Equal(3f, body.velocity.magnitude, 3);
+        Assert.InRange(body.velocity.magnitude, 3f, 3.35f);
         Let("LeftArrow");
         length = heli.anchor.distance;
-        Assert.Equal(length - 0.5f, While("Drag", () => heli.anchor.distance, 0.5f), 1);
+        Near(length - 0.5f, While("Drag", () => heli.anchor.distance, 0.5f));
 
         // The monster truck's wheel torque builds up slowly while it drives; the plain car just drives.
         CCMonsterTruck monster = Select<CCMonsterTruck>();
@@ -196,7 +199,7 @@ public class VehicleTests
         Assert.Null(GameObject.Find("CCGUI/Grab"));
 
         Commands.Move("Load", hook.position.x - 0.3f, hook.position.y);
-        Commands.Wait(0.05f);
+        Commands.Wait(0.1f);
         Assert.NotNull(GameObject.Find("CCGUI/Grab"));
         Assert.Equal("Grab", GrabSprite);
         Commands.Click("CCGUI/Grab");
@@ -247,11 +250,12 @@ public class VehicleTests
         CCWreckingBall ball = Select<CCWreckingBall>();
         Vector3 at = ball.anchor.transform.position;
         Commands.Move("Load", at.x - 0.3f, at.y);
+        Commands.Wait(0.05f);
         float length = ball.anchor.distance;
-        Assert.Equal(length, While("Release", () => ball.anchor.distance, 0.5f), 3);
+        Near(length, While("Release", () => ball.anchor.distance, 0.5f), 0.001f);
         Commands.Move("Load", 44, 0);
         Commands.Wait(0.05f);
-        Assert.Equal(length + 0.25f, While("Release", () => ball.anchor.distance, 0.5f), 1);
+        Near(length + 0.25f, While("Release", () => ball.anchor.distance, 0.5f));
 
         // The dumper shows only the pad's up and down arrows: left and right reach it no more.
         CCDumper dumper = Select<CCDumper>();

@@ -95,7 +95,7 @@ namespace UnityEngine
         internal override IEnumerable<Vector2> LocalPoints() => points;
     }
 
-    public struct JointMotor2D { public float motorSpeed, maxMotorTorque; }
+    public struct JointMotor2D { public float motorSpeed, maxMotorTorque; public override string ToString() => $"(speed {motorSpeed:0.###}, torque {maxMotorTorque:0.###})"; }
 
     /// <summary>Joints keep their settings; nothing is simulated.</summary>
     public abstract class Joint2D : Behaviour
