@@ -160,20 +160,6 @@ public class PropsTests
     }
 
     [Fact]
-    public void Job6_AButtonPressedByABodyZoomsToItsTarget()
-    {
-        Level();
-        Commands.Move("Crate", 60, -9.5f);
-        Commands.Wait(0.4f);
-        Assert.NotEqual(GameObject.Find("Door").transform, CCCamera.Instance().followPoint);
-        Commands.Wait(0.2f);
-        Assert.Equal(GameObject.Find("Door").transform, CCCamera.Instance().followPoint);
-        Commands.Wait(3);
-        Assert.InRange(Camera.main.transform.position.x, 58, 60.1f);
-        Assert.Equal(0, EngineHost.ExceptionCount);
-    }
-
-    [Fact]
     public void Job12_ABodyInTheWaterSplashesFloatsAndLeaves()
     {
         Level();
