@@ -1,10 +1,11 @@
 // The level scenes' loads, goals, mechanics, water and helpers, built in code with the values a saved level holds.
 using System.Reflection;
 using UnityEngine;
+using static SceneParts;
 
 public static class LevelProps
 {
-    /// <summary>Builds the props (roots at x >= 40, see /work/coord/LEVEL.md); returns {type goal, generic goal, vehicle goal}.</summary>
+    /// <summary>Builds the props (roots at x >= 40, clear of the vehicles); returns {type goal, generic goal, vehicle goal}.</summary>
     public static CCGoal[] Build(CCVehicle[] vehicles)
     {
         // Loads: a damageable load, and a bomb whose fuse forwards hits through CollisionHelperLoad.
@@ -25,18 +26,18 @@ public static class LevelProps
         CCGoalVehicle vehicleGoal = Goal<CCGoalVehicle>("GoalVehicle", 62);
         vehicleGoal.vehicleType = VehicleType.TRUCK;
         vehicleGoal.getSolid = vehicleGoal.snap = false;
-        vehicleGoal.icon = Sprite(Obj("Icon", vehicleGoal.transform, 0, 1), "VehicleButton");
-        vehicleGoal.highlight = Sprite(Obj("Highlight", vehicleGoal.transform, 0, 0), "GoalHighlight");
+        vehicleGoal.icon = Tk2d(Obj("Icon", vehicleGoal.transform, 0, 1), "VehicleButton");
+        vehicleGoal.highlight = Tk2d(Obj("Highlight", vehicleGoal.transform, 0, 0), "GoalHighlight");
         Edges<CCGoalHelperVehicle>(vehicleGoal, ColliderType.LEFT, ColliderType.RIGHT);
         GameObject wall = Obj("Wall", null, 70, 0);
         Box(wall, 1, 3, false);
-        Sprite(wall, "Bricks_Big/0");
+        Tk2d(wall, "Bricks_Big/0");
         Sound(wall, "Explosion");
         wall.AddComponent<PBrickDestroy>().explosion = Explosion("Explosion", wall.transform, 0, false);
 
         // A plain body that floats and presses buttons.
         GameObject crate = Obj("Crate", null, 74, 0);
-        Sprite(crate, "Crate");
+        Tk2d(crate, "Crate");
         Box(crate, 1, 1, false);
         crate.AddComponent<Rigidbody2D>();
         crate.AddComponent<Water2DBuoyancyNode>().sinkDepth = 0.3f;
@@ -55,7 +56,7 @@ public static class LevelProps
         Button("ButtonDoor", 60, Mover<PGrapDoor>("Door", 60, "width", 2f, false).gameObject);
         Button("ButtonDoorVertical", 68, Mover<PGrapDoorVertical>("DoorVertical", 68, "width", 2f, true).gameObject);
         GameObject gearObject = Obj("Gear", null, 76, -6);
-        Sprite(gearObject, "Gear");
+        Tk2d(gearObject, "Gear");
         gearObject.AddComponent<Rigidbody2D>();
         CCGear gear = gearObject.AddComponent<CCGear>();
         gear.gearhinge = gearObject.AddComponent<HingeJoint2D>();
@@ -84,7 +85,7 @@ public static class LevelProps
         GameObject stars = Obj("Stars", fx.transform, 0, 4);
         stars.AddComponent<StarCount>().starNumber = stars.AddComponent<UILabel>();
         GameObject barrel = Obj("Barrel", fx.transform, 0, -4);
-        Sprite(barrel, "Barrel");
+        Tk2d(barrel, "Barrel");
         Box(barrel, 1, 1, false);
         barrel.AddComponent<Rigidbody2D>();
         Sound(barrel, "Explosion");
@@ -101,31 +102,11 @@ public static class LevelProps
         return new CCGoal[] { typeGoal, genericGoal, vehicleGoal };
     }
 
-    static GameObject Obj(string name, Transform parent, float x, float y)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent;
-        go.transform.localPosition = new Vector3(x, y, 0);
-        return go;
-    }
-
     static void Box(GameObject go, float w, float h, bool trigger)
     {
         BoxCollider2D box = go.AddComponent<BoxCollider2D>();
         box.size = new Vector2(w, h);
         box.isTrigger = trigger;
-    }
-
-    static tk2dSprite Sprite(GameObject go, string spriteName)
-    {
-        tk2dSprite sprite = go.AddComponent<tk2dSprite>();
-        sprite.SetSprite(spriteName);
-        return sprite;
-    }
-
-    static void Sound(GameObject go, string clip)
-    {
-        go.AddComponent<AudioSource>().clip = new AudioClip(clip);
     }
 
     // A saved scene's value for a field, private [SerializeField] ones too.
@@ -137,7 +118,7 @@ public static class LevelProps
     static T Load<T>(string name, float x, LoadType type) where T : CCLoad
     {
         GameObject go = Obj(name, null, x, 0);
-        Sprite(go, name);
+        Tk2d(go, name);
         Box(go, 1, 1, false);
         go.AddComponent<Rigidbody2D>();
         Sound(go, "Explosion");
@@ -150,7 +131,7 @@ public static class LevelProps
         bar.red = Color.red;
         T load = go.AddComponent<T>();
         load.loadType = type;
-        load.highlight = Sprite(Obj("Highlight", go.transform, 0, 0), "Highlight");
+        load.highlight = Tk2d(Obj("Highlight", go.transform, 0, 0), "Highlight");
         load.highlight.gameObject.AddComponent<AlphaPulse>();
         return load;
     }
@@ -167,7 +148,7 @@ public static class LevelProps
     static GameObject Explosion(string name, Transform parent, float x, bool sound)
     {
         GameObject go = Obj(name, parent, x, 0);
-        Sprite(go, "SmokeExplosion");
+        Tk2d(go, "SmokeExplosion");
         go.AddComponent<tk2dSpriteAnimator>();
         go.AddComponent<SmokeExplosion>();
         if (sound)
@@ -182,7 +163,7 @@ public static class LevelProps
     static T Goal<T>(string name, float x) where T : CCGoal
     {
         GameObject go = Obj(name, null, x, 0);
-        Sprite(go, "Goal");
+        Tk2d(go, "Goal");
         Sound(go, "Ding");
         return go.AddComponent<T>();
     }
@@ -203,8 +184,8 @@ public static class LevelProps
     static void SignalLight(Transform parent)
     {
         Signal signal = Obj("Signal", parent, -1.5f, 0).AddComponent<Signal>();
-        signal.green = Sprite(Obj("Green", signal.transform, 0, 0), "Signal_Green");
-        signal.red = Sprite(Obj("Red", signal.transform, 0, 0), "Signal_Red");
+        signal.green = Tk2d(Obj("Green", signal.transform, 0, 0), "Signal_Green");
+        signal.red = Tk2d(Obj("Red", signal.transform, 0, 0), "Signal_Red");
         signal.green.gameObject.SetActive(false);
     }
 
@@ -213,7 +194,7 @@ public static class LevelProps
     {
         GameObject go = Obj(name, null, x, -6);
         GameObject lift = Obj("Lift", go.transform, 0, 0);
-        Sprite(lift, name);
+        Tk2d(lift, name);
         Box(lift, 2, 0.4f, false);
         lift.AddComponent<Rigidbody2D>().isKinematic = true;
         if (signal) SignalLight(go.transform);
@@ -229,8 +210,8 @@ public static class LevelProps
         Sound(go, "Button");
         CCButton button = go.AddComponent<CCButton>();
         button.target = target;
-        button.on = Sprite(Obj("On", go.transform, 0, 0), "Button_On");
-        button.off = Sprite(Obj("Off", go.transform, 0, 0), "Button_Off");
+        button.on = Tk2d(Obj("On", go.transform, 0, 0), "Button_On");
+        button.off = Tk2d(Obj("Off", go.transform, 0, 0), "Button_Off");
         GameObject trigger = Obj("Trigger", go.transform, 0, 0.25f);
         Box(trigger, 1.5f, 0.5f, true);
         trigger.AddComponent<CollisionHelperGameObject>().vehicle = go;

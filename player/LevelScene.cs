@@ -1,5 +1,6 @@
 // The level scenes World_<w>_Level_<l>, Bonus and the prefab CCVehicleButton, built in code with the values a saved level holds.
 using UnityEngine;
+using static SceneParts;
 
 public static class LevelScene
 {
@@ -35,22 +36,13 @@ public static class LevelScene
         cam.AddComponent<Camera>();
         cam.AddComponent<CCCamera>();
 
-        GameObject sounds = Obj("SoundManager", null, 0, 0);
-        string[] names = { "Click", "Message", "Success", "Fail", "Slam" };
-        AudioSource[] sources = new AudioSource[names.Length];
-        for (int i = 0; i < names.Length; i++)
-        {
-            sources[i] = sounds.AddComponent<AudioSource>();
-            sources[i].clip = new AudioClip(names[i]);
-            sources[i].playOnAwake = false;
-        }
-        sounds.AddComponent<SoundManager>().sounds = sources;
+        NamedSounds("Click", "Message", "Success", "Fail", "Slam");
 
         GameObject level = Obj("CCLevelController", null, 0, 0);
         level.AddComponent<CCLevelController>().levelState = LevelState.WAITFORSTART;
         GameObject popupRoot = Obj("CCPopupManager", null, 0, 0);
         CCPopupManager popups = popupRoot.AddComponent<CCPopupManager>();
-        Wire(Label(Obj("Start", level.transform, 0, -3), "Start"), popups, "UnPause");
+        Wire(Label(Obj("Start", level.transform, 0, -3), "Start").gameObject, popups, "UnPause");
         popups.popUps = new GameObject[] {
             Popup(popups, "Pause", "Resume", "UnPause", "Menu", "BackToMenu", "Repeat", "RepeatLevel"),
             Popup(popups, "Finish", "Next", "NextLevel", "Repeat", "RepeatLevel", "Menu", "BackToMenu"),
@@ -80,9 +72,9 @@ public static class LevelScene
         GameObject window = Obj("01_MessageWindow", null, 0, 0);
         window.AddComponent<UIPanel>();
         CCMessageWindow messages = window.AddComponent<CCMessageWindow>();
-        messages.head = Label(Obj("Head", window.transform, 0, 1), "").GetComponent<UILabel>();
-        messages.text = Label(Obj("Text", window.transform, 0, 0), "").GetComponent<UILabel>();
-        Wire(Label(Obj("Close", window.transform, 0, -1), "OK"), messages, "CloseWindow");
+        messages.head = Label(Obj("Head", window.transform, 0, 1), "");
+        messages.text = Label(Obj("Text", window.transform, 0, 0), "");
+        Wire(Label(Obj("Close", window.transform, 0, -1), "OK").gameObject, messages, "CloseWindow");
 
         CCVehicle[] vehicles = LevelVehicles.Build();
         CCGoal[] goals = LevelProps.Build(vehicles);
@@ -134,7 +126,7 @@ public static class LevelScene
         GameObject go = Obj(name, popups.transform, 0, 0);
         Label(go, name);
         for (int i = 0; i < buttons.Length; i += 2)
-            Wire(Label(Obj(buttons[i], go.transform, i - 2, -2), buttons[i]), popups, buttons[i + 1]);
+            Wire(Label(Obj(buttons[i], go.transform, i - 2, -2), buttons[i]).gameObject, popups, buttons[i + 1]);
         return go;
     }
 
@@ -142,31 +134,6 @@ public static class LevelScene
     {
         GameObject go = Sprite(Obj(name, parent, 0, 0), name);
         go.AddComponent<CCGUIButton>();
-        return go;
-    }
-
-    static void Wire(GameObject go, MonoBehaviour target, string method)
-    {
-        go.AddComponent<UIButton>().onClick.Add(new EventDelegate(target, method));
-    }
-
-    static GameObject Label(GameObject go, string text)
-    {
-        go.AddComponent<UILabel>().text = text;
-        return go;
-    }
-
-    static GameObject Sprite(GameObject go, string sprite)
-    {
-        go.AddComponent<UISprite>().spriteName = sprite;
-        return go;
-    }
-
-    static GameObject Obj(string name, Transform parent, float x, float y)
-    {
-        GameObject go = new GameObject(name);
-        if (parent != null) go.transform.parent = parent;
-        go.transform.localPosition = new Vector3(x, y, 0);
         return go;
     }
 }

@@ -1,5 +1,6 @@
 // The level scenes' twelve vehicles, one of every class, built in code with the values a saved level holds.
 using UnityEngine;
+using static SceneParts;
 
 public static class LevelVehicles
 {
@@ -65,7 +66,7 @@ public static class LevelVehicles
         go.transform.position = new Vector3(x, y, 0);
         go.AddComponent<Rigidbody2D>();
         go.AddComponent<BoxCollider2D>().size = new Vector2(w, h);
-        go.AddComponent<tk2dSprite>().SetSprite(typeof(T).Name + "_Body");
+        Tk2d(go, typeof(T).Name + "_Body");
         if (wheels)
             foreach (float wx in new[] { -0.8f, 0.8f })
             {
@@ -74,46 +75,37 @@ public static class LevelVehicles
             }
         T v = go.AddComponent<T>();
         v.order = order;
-        v.followPoint = Child(go, "FollowPoint", 0, 1).transform;
-        v.vehicleButtonPosition = Child(go, "ButtonPosition", 0, 2).transform;
+        v.followPoint = Obj("FollowPoint", go.transform, 0, 1).transform;
+        v.vehicleButtonPosition = Obj("ButtonPosition", go.transform, 0, 2).transform;
         v.guiConfiguration = new GUIConfiguration();
         foreach (string flag in controls.Split(' ')) typeof(GUIConfiguration).GetField(flag).SetValue(v.guiConfiguration, true);
         v.motorSound = new AudioClip("Motor_" + typeof(T).Name);
         if (winch != null) v.motorSeilSound = new AudioClip(winch);
 
-        GameObject select = Child(go, "VehicleSelect", 0, 2.5f);
-        select.AddComponent<VehicleSelect>().vehicle = v;
-        GameObject button = Child(select, "Button", 0, 0);
-        button.AddComponent<tk2dSprite>().SetSprite("VehicleSelect");
+        GameObject select = Obj("VehicleSelect", go.transform, 0, 2.5f);
+        VehicleSelect selectScript = select.AddComponent<VehicleSelect>();
+        selectScript.vehicle = v;
+        GameObject button = Obj("Button", select.transform);
+        Tk2d(button, "VehicleSelect");
         button.AddComponent<VehicleSelectFade>();
-        button.AddComponent<UIButton>().onClick.Add(new EventDelegate(select.GetComponent<VehicleSelect>(), "VehicleClick"));
+        Wire(button, selectScript, "VehicleClick");
         return v;
     }
 
     static GameObject G(Object o) { return o as GameObject ?? ((Component)o).gameObject; }
 
-    static GameObject Child(Object parent, string name, float x, float y)
-    {
-        var go = new GameObject(name);
-        go.transform.parent = G(parent).transform;
-        go.transform.localPosition = new Vector3(x, y, 0);
-        return go;
-    }
-
     static tk2dSprite Sprite(Component parent, string name, float x, float y)
     {
-        tk2dSprite s = Child(parent, name, x, y).AddComponent<tk2dSprite>();
-        s.SetSprite(parent.GetType().Name + "_" + name);
-        return s;
+        return Tk2d(Obj(name, parent.transform, x, y), parent.GetType().Name + "_" + name);
     }
 
     // A moving part: its own body and box collider, placed clear of the vehicle's other colliders.
     static GameObject Part(Object parent, string name, float x, float y, float w, float h)
     {
-        GameObject go = Child(parent, name, x, y);
+        GameObject go = Obj(name, G(parent).transform, x, y);
         go.AddComponent<Rigidbody2D>();
         go.AddComponent<BoxCollider2D>().size = new Vector2(w, h);
-        go.AddComponent<tk2dSprite>().SetSprite(parent.name + "_" + name);
+        Tk2d(go, parent.name + "_" + name);
         return go;
     }
 

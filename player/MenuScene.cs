@@ -1,6 +1,7 @@
 // The menu scene, built in code with the values the saved scene holds (missing art: sprite names only).
 using System.Linq;
 using UnityEngine;
+using static SceneParts;
 
 public static class MenuScene
 {
@@ -11,7 +12,7 @@ public static class MenuScene
         MainMenu menu = new GameObject("MainMenu").AddComponent<MainMenu>();
         menu.allSubMenus = new[] { "Main", "Worlds", "Levels" }.Select((name, i) =>
         {
-            SubMenu sub = Child(name, menu.gameObject).AddComponent<SubMenu>();
+            SubMenu sub = Obj(name, menu.transform).AddComponent<SubMenu>();
             sub.gameObject.AddComponent<UIPanel>();
             sub.myState = i;
             return sub;
@@ -23,14 +24,7 @@ public static class MenuScene
         game.DEBUGMODE = false;
         game.url = "http://settings.example/settings.txt";
 
-        SoundManager sound = new GameObject("SoundManager").AddComponent<SoundManager>();
-        sound.sounds = new[] { "Click", "Song", "Message", "Success", "Fail", "Slam" }.Select(name =>
-        {
-            AudioSource source = sound.gameObject.AddComponent<AudioSource>();
-            source.clip = new AudioClip(name);
-            source.playOnAwake = false;
-            return source;
-        }).ToArray();
+        NamedSounds("Click", "Song", "Message", "Success", "Fail", "Slam");
 
         AudioManager audio = new GameObject("AudioManager").AddComponent<AudioManager>();
         audio.mySounds = new[] { "Click", "Success", "Fail" }.Select(name => new AudioManager.MySounds { name = name, clip = new AudioClip(name) }).ToArray();
@@ -38,25 +32,25 @@ public static class MenuScene
         new GameObject("LocalizationManager").AddComponent<LocalizationManager>();
 
         PopUpManager popUps = new GameObject("PopUpManager").AddComponent<PopUpManager>();
-        GameObject quit = Child("Quit", popUps.gameObject), info = Child("Info", popUps.gameObject);
+        GameObject quit = Obj("Quit", popUps.transform), info = Obj("Info", popUps.transform);
         popUps.popUps = new[] { quit, info };
-        Label("Text", quit, "Quit the game?");
+        Label(Obj("Text", quit.transform), "Quit the game?");
         Button("Yes", quit, "button_yes", menu, "QuitGame");
-        Label("Text", info, "Construction Crew");
+        Label(Obj("Text", info.transform), "Construction Crew");
 
         new GameObject("AndroidBridgeManager").AddComponent<AndroidBridgeManager>();
 
         // The main menu.
         Button("Play", main, "button_play", menu, "SetWorldMenu");
 
-        GameObject settingsObject = Sprite("Settings", main, "button_settings");
+        GameObject settingsObject = Sprite(Obj("Settings", main.transform), "button_settings");
         SettingsButton settings = settingsObject.AddComponent<SettingsButton>();
         Tap(settingsObject, settings, "ToggleSettings");
         settings.musicButton = Toggle("Music", settingsObject, settings, "MusicChange");
         settings.soundButton = Toggle("Sound", settingsObject, settings, "SoundChange");
         settings.languageButton = Button("Language", settingsObject, "button_language", settings, "ToggleLanguage").AddComponent<Animation>();
 
-        GameObject shareObject = Sprite("Share", main, "button_share");
+        GameObject shareObject = Sprite(Obj("Share", main.transform), "button_share");
         ShareButton share = shareObject.AddComponent<ShareButton>();
         Tap(shareObject, share, "ToggleShare");
         share.facebookButton = Button("Facebook", shareObject, "button_facebook", share, "PressFacebook").AddComponent<Animation>();
@@ -68,13 +62,13 @@ public static class MenuScene
         Button("Info", main, "button_info", menu, "ShowInfoPopUp");
         Button("Quit", main, "button_quit", menu, "ShowQuitPopUp");
 
-        GameObject bonusObject = Child("Bonus", main);
+        GameObject bonusObject = Obj("Bonus", main.transform);
         BonusLevel bonus = bonusObject.AddComponent<BonusLevel>();
         Tap(bonusObject, bonus, "GotoFB");
-        bonus.locked = Sprite("Locked", bonusObject, "bonus_locked");
-        bonus.unlocked = Sprite("Unlocked", bonusObject, "bonus_unlocked");
+        bonus.locked = Sprite(Obj("Locked", bonusObject.transform), "bonus_locked");
+        bonus.unlocked = Sprite(Obj("Unlocked", bonusObject.transform), "bonus_unlocked");
 
-        GameObject promo = Child("EgoAd", main);
+        GameObject promo = Obj("EgoAd", main.transform);
         promo.AddComponent<UITexture>();
         promo.AddComponent<UIButton>();
         promo.AddComponent<EgoAds>().index = 1;
@@ -84,15 +78,15 @@ public static class MenuScene
         worlds.AddComponent<WorldSelection>();
         for (int w = 1; w <= 8; w++)
         {
-            GameObject buttonObject = Child(w + " World", worlds);
+            GameObject buttonObject = Obj(w + " World", worlds.transform);
             WorldButton button = buttonObject.AddComponent<WorldButton>();
             Tap(buttonObject, button, "PlayWorld");
             button.worldNumber = w;
             button.update = true;
-            button.worldNumberText = Label("Number", buttonObject, "");
-            button.starNumberText = Label("Stars", buttonObject, "");
-            button.lockedObjects = Sprite("Locked", buttonObject, "world_locked");
-            button.unlockedObjects = Sprite("Unlocked", buttonObject, "world_unlocked");
+            button.worldNumberText = Label(Obj("Number", buttonObject.transform), "");
+            button.starNumberText = Label(Obj("Stars", buttonObject.transform), "");
+            button.lockedObjects = Sprite(Obj("Locked", buttonObject.transform), "world_locked");
+            button.unlockedObjects = Sprite(Obj("Unlocked", buttonObject.transform), "world_unlocked");
         }
         Button("Back", worlds, "button_back", menu, "Back");
 
@@ -101,60 +95,38 @@ public static class MenuScene
         selection.levelWorlds = new GameObject[8];
         for (int w = 1; w <= 8; w++)
         {
-            GameObject group = selection.levelWorlds[w - 1] = Child("World" + w, levels);
+            GameObject group = selection.levelWorlds[w - 1] = Obj("World" + w, levels.transform);
             for (int l = 1; l <= 15; l++)
             {
-                GameObject buttonObject = Child(l + " Level", group);
+                GameObject buttonObject = Obj(l + " Level", group.transform);
                 LevelButton button = buttonObject.AddComponent<LevelButton>();
                 Tap(buttonObject, button, "PlayLevel");
                 button.levelNumber = l;
-                button.levelNumberText = Label("Number", buttonObject, "");
-                button.lockedObjects = Sprite("Locked", buttonObject, "level_locked");
-                button.unlockedObjects = Sprite("Unlocked", buttonObject, "level_unlocked");
+                button.levelNumberText = Label(Obj("Number", buttonObject.transform), "");
+                button.lockedObjects = Sprite(Obj("Locked", buttonObject.transform), "level_locked");
+                button.unlockedObjects = Sprite(Obj("Unlocked", buttonObject.transform), "level_unlocked");
             }
         }
         Button("Back", levels, "button_back", menu, "Back");
     }
 
-    static GameObject Child(string name, GameObject parent)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        return go;
-    }
-
-    static GameObject Sprite(string name, GameObject parent, string spriteName)
-    {
-        GameObject go = Child(name, parent);
-        go.AddComponent<UISprite>().spriteName = spriteName;
-        return go;
-    }
-
-    static UILabel Label(string name, GameObject parent, string text)
-    {
-        UILabel label = Child(name, parent).AddComponent<UILabel>();
-        label.text = text;
-        return label;
-    }
-
     // A tappable sprite whose UIButton calls target.method.
     static GameObject Button(string name, GameObject parent, string spriteName, MonoBehaviour target, string method)
     {
-        return Tap(Sprite(name, parent, spriteName), target, method);
+        return Tap(Sprite(Obj(name, parent.transform), spriteName), target, method);
     }
 
     // The object's UIButton calls target.method; the click sound plays with it.
     static GameObject Tap(GameObject go, MonoBehaviour target, string method)
     {
-        go.AddComponent<UIButton>().onClick.Add(new EventDelegate(target, method));
-        go.AddComponent<ClickSound>();
+        Wire(go, target, method).AddComponent<ClickSound>();
         return go;
     }
 
     // The music and sound buttons: an Animation that slides them, a toggle that reports to SettingsButton.
     static Animation Toggle(string name, GameObject parent, SettingsButton settings, string method)
     {
-        GameObject go = Sprite(name, parent, "button_" + name.ToLower());
+        GameObject go = Sprite(Obj(name, parent.transform), "button_" + name.ToLower());
         UIToggle toggle = go.AddComponent<UIToggle>();
         toggle.eventReceiver = settings.gameObject;
         toggle.functionName = method;

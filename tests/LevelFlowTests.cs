@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 // The level's flow: start and tasks, vehicle choice, camera, completion, pause and the exits.
 public class LevelFlowTests
@@ -8,24 +9,6 @@ public class LevelFlowTests
     static CCVehicleController Vehicles { get { return CCVehicleController.Instance(); } }
     static CCLevelController Level { get { return CCLevelController.Instance(); } }
     static float WindowAlpha { get { return GameObject.Find("01_MessageWindow").GetComponent<UIPanel>().alpha; } }
-
-    static void Enter(string scene = "World_1_Level_1", int world = 1, int level = 1)
-    {
-        TestGame.Start();
-        GameManager.Instance.currentWorld = world;
-        GameManager.Instance.currentLevel = level;
-        GameManager.Instance.gameState = GameManager.GameState.GAME;
-        EngineHost.LoadScene(scene);
-    }
-
-    // Start, then the first task's message is closed: the player has control of task 1's vehicle.
-    static void StartAndClose()
-    {
-        Commands.Click("CCLevelController/Start");
-        Commands.Wait(1);
-        Commands.Click("01_MessageWindow/Close");
-        Commands.Wait(0.5f);
-    }
 
     static string PathOf(Transform t)
     {
@@ -40,7 +23,7 @@ public class LevelFlowTests
     [Fact]
     public void StartShowsTheTasksInOrderAndCloseGivesControlBack()
     {
-        Enter();
+        EnterLevel();
         CCTask[] tasks = CCTaskManager.Instance().tasks;
         Commands.Wait(1);
         Assert.Equal(LevelState.WAITFORSTART, Level.levelState);
@@ -75,7 +58,7 @@ public class LevelFlowTests
     [Fact]
     public void VehiclesAreChosenByTapBeforeStartByNextAndRemoveParksOne()
     {
-        Enter();
+        EnterLevel();
         CCVehicle picked = Vehicles.allVehicles[3];
         string select = SelectButton(picked);
         Commands.Click(select);
@@ -83,7 +66,7 @@ public class LevelFlowTests
         Assert.Same(picked, Vehicles.GetCurrentVehicle());
         Assert.Null(GameObject.Find(select));
 
-        StartAndClose();
+        StartLevel();
         int current = Vehicles.currentVehicle;
         Commands.Click("CCGUI/Next");
         Assert.Equal((current + 1) % Vehicles.allVehicles.Length, Vehicles.currentVehicle);
@@ -106,8 +89,8 @@ public class LevelFlowTests
     [Fact]
     public void VehicleTapAfterStartIsIgnored()
     {
-        Enter();
-        StartAndClose();
+        EnterLevel();
+        StartLevel();
         CCVehicle current = Vehicles.GetCurrentVehicle();
         CCVehicle other = Vehicles.allVehicles.First(v => v != current);
         Commands.Click(SelectButton(other));
@@ -117,8 +100,8 @@ public class LevelFlowTests
     [Fact]
     public void CameraFollowsWithinBoundsDragScreenPansAndAPressedButtonZoomsToItsTarget()
     {
-        Enter();
-        StartAndClose();
+        EnterLevel();
+        StartLevel();
         Transform cam = Camera.main.transform;
         CCVehicle v = Vehicles.GetCurrentVehicle();
         Commands.Wait(3);
@@ -146,8 +129,8 @@ public class LevelFlowTests
     [Fact]
     public void SolvedTaskGoalsCompleteTheLevelSaveTheStarAndShowTheFinishPopup()
     {
-        Enter();
-        StartAndClose();
+        EnterLevel();
+        StartLevel();
         CCTask[] tasks = CCTaskManager.Instance().tasks;
         Commands.Move("Load", 52, 0);
         Commands.Wait(1.2f);
@@ -179,8 +162,8 @@ public class LevelFlowTests
     [InlineData(false, false, null)]
     public void CompletionInterstitialFollowsTheRemoteFlags(bool chartboost, bool admob, string network)
     {
-        Enter();
-        StartAndClose();
+        EnterLevel();
+        StartLevel();
         GameManager.Instance.WWWUseChartBoost = chartboost;
         GameManager.Instance.WWWUseAdmob = admob;
         EngineHost.Log.Clear();
@@ -194,7 +177,7 @@ public class LevelFlowTests
     [Fact]
     public void PauseAndBackKeyStopTimeAndAfterResumeMessagesTapsAndPadWork()
     {
-        Enter();
+        EnterLevel();
         Commands.Key("Escape");
         Assert.Equal(LevelState.WAITFORSTART, Level.levelState);
         Commands.Click("CCLevelController/Start");
@@ -238,8 +221,8 @@ public class LevelFlowTests
     [InlineData("GameOver", "Repeat", "World_1_Level_15", 15)]
     public void PopupButtonsLeaveTheLevel(string popup, string button, string scene, int level)
     {
-        Enter("World_1_Level_" + level, 1, level);
-        StartAndClose();
+        EnterLevel("World_1_Level_" + level, 1, level);
+        StartLevel();
         if (popup == "Pause") Commands.Click("CCGUI/Pause");
         if (popup == "Finish") Level.LevelCompleted();
         if (popup == "GameOver") Level.LevelFailed();
@@ -256,9 +239,9 @@ public class LevelFlowTests
     [Fact]
     public void BonusNextReturnsToTheWorldMenuWithoutAStar()
     {
-        Enter("Bonus", 1, 1);
+        EnterLevel("Bonus", 1, 1);
         GameManager.Instance.isBonusLevel = true;
-        StartAndClose();
+        StartLevel();
         Level.LevelCompleted();
         Commands.Wait(1.1f);
         Assert.False(GameManager.Instance.GetStars(0, 0));

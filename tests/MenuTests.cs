@@ -3,12 +3,12 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 // The menu jobs, driven through the player's commands on the player's MenuScene.
 public class MenuTests
 {
     static GameObject Find(string path) { return GameObject.Find(path); }
-    static T Get<T>(string path) { return Find(path).GetComponent<T>(); }
     static GameManager Game { get { return GameManager.Instance; } }
     static MainMenu.MenuState State { get { return MainMenu.Instance().menuState; } }
     static int Count(string line) { return EngineHost.Log.Count(l => l == line); }

@@ -3,21 +3,16 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class PropsTests
 {
     // A level, started, with task 1's message shown and closed (its goal is revealed).
     static void Level()
     {
-        TestGame.Start();
-        EngineHost.LoadScene("World_1_Level_1");
-        Commands.Click("CCLevelController/Start");
-        Commands.Wait(1);
-        Commands.Click("01_MessageWindow/Close");
-        Commands.Wait(0.3f);
+        EnterLevel();
+        StartLevel(0.3f);
     }
-
-    static T Get<T>(string path) { return GameObject.Find(path).GetComponent<T>(); }
 
     static bool Active(string path) { return GameObject.Find(path) != null; }
 

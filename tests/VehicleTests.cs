@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 // The level's vehicles: driving, tools and grabbing, through the on-screen controls and the d-pad (arrow keys).
 public class VehicleTests
@@ -11,15 +12,8 @@ public class VehicleTests
     // The level is started and task 1's message closed: the player drives v[0].
     static void Enter()
     {
-        TestGame.Start();
-        GameManager.Instance.currentWorld = 1;
-        GameManager.Instance.currentLevel = 1;
-        GameManager.Instance.gameState = GameManager.GameState.GAME;
-        EngineHost.LoadScene("World_1_Level_1");
-        Commands.Click("CCLevelController/Start");
-        Commands.Wait(1);
-        Commands.Click("01_MessageWindow/Close");
-        Commands.Wait(0.5f);
+        EnterLevel();
+        StartLevel();
     }
 
     // Next until the vehicle of that class is the current one.
