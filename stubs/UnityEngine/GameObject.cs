@@ -76,13 +76,11 @@ namespace UnityEngine
         // Returns an array created with the element type asked for (class or interface).
         Array Collect(Type type, bool children, bool includeInactive)
         {
-            var found = new List<object>();
+            var found = new List<Object>();
             CollectInto(type, children, includeInactive, found, true);
-            Array arr = Array.CreateInstance(type, found.Count);
-            for (int i = 0; i < found.Count; i++) arr.SetValue(found[i], i);
-            return arr;
+            return TypedArray(type, found);
         }
-        void CollectInto(Type type, bool children, bool includeInactive, List<object> found, bool top)
+        void CollectInto(Type type, bool children, bool includeInactive, List<Object> found, bool top)
         {
             if (!top && !includeInactive && !activeSelf) return;
             foreach (Component c in components) if (type.IsInstanceOfType(c) && !c.destroyed) found.Add(c);

@@ -57,9 +57,15 @@ namespace UnityEngine
                 foreach (Component c in go.components)
                     if (type.IsInstanceOfType(c) && !c.destroyed) found.Add(c);
             }
-            Array arr = Array.CreateInstance(type, found.Count);
-            for (int i = 0; i < found.Count; i++) arr.SetValue(found[i], i);
-            return (Object[])arr;
+            return (Object[])TypedArray(type, found);
+        }
+
+        // An array created with the element type asked for, so that callers can cast it.
+        internal static Array TypedArray(Type type, List<Object> items)
+        {
+            Array arr = Array.CreateInstance(type, items.Count);
+            for (int i = 0; i < items.Count; i++) arr.SetValue(items[i], i);
+            return arr;
         }
 
         public static Object Instantiate(Object original)
