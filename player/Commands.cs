@@ -175,6 +175,7 @@ public static class Commands
 
     static string Format(object v)
     {
+        if (v is Mesh m) return m.vertices.Length + " vertices, " + m.triangles.Length / 3 + " triangles";
         if (v is Object o) return o ? (o.name == "" ? "" : o.name + " ") + "(" + o.GetType().Name + ")" : "null";
         if (v == null) return "null";
         if (v is string s) return "\"" + s + "\"";

@@ -42,7 +42,10 @@ public static class LevelScene
         level.AddComponent<CCLevelController>().levelState = LevelState.WAITFORSTART;
         GameObject popupRoot = Obj("CCPopupManager", null, 0, 0);
         CCPopupManager popups = popupRoot.AddComponent<CCPopupManager>();
-        Wire(Label(Obj("Start", level.transform, 0, -3), "Start").gameObject, popups, "UnPause");
+        GameObject start = Wire(Label(Obj("Start", level.transform, 0, -3), "Start").gameObject, popups, "UnPause");
+        UIButtonActivate hideStart = start.AddComponent<UIButtonActivate>();
+        hideStart.target = start;
+        hideStart.state = false;
         popups.popUps = new GameObject[] {
             Popup(popups, "Pause", "Resume", "UnPause", "Menu", "BackToMenu", "Repeat", "RepeatLevel"),
             Popup(popups, "Finish", "Next", "NextLevel", "Repeat", "RepeatLevel", "Menu", "BackToMenu"),

@@ -70,7 +70,7 @@ public static class LevelVehicles
         if (wheels)
             foreach (float wx in new[] { -0.8f, 0.8f })
             {
-                GameObject wheel = Part(go, wx < 0 ? "WheelBack" : "WheelFront", wx, -h / 2 - 0.45f, 0.7f, 0.7f);
+                GameObject wheel = Part(go, wx < 0 ? "WheelBack" : "WheelFront", wx, -h / 2 - 0.45f, 0.7f, 0.7f, true);
                 Joint<WheelJoint2D>(go, wheel).anchor = new Vector2(wx, -h / 2 - 0.45f);
             }
         T v = go.AddComponent<T>();
@@ -99,12 +99,13 @@ public static class LevelVehicles
         return Tk2d(Obj(name, parent.transform, x, y), parent.GetType().Name + "_" + name);
     }
 
-    // A moving part: its own body and box collider, placed clear of the vehicle's other colliders.
-    static GameObject Part(Object parent, string name, float x, float y, float w, float h)
+    // A moving part: its own body and box (or, for a wheel, circle) collider, placed clear of the vehicle's other colliders.
+    static GameObject Part(Object parent, string name, float x, float y, float w, float h, bool wheel = false)
     {
         GameObject go = Obj(name, G(parent).transform, x, y);
         go.AddComponent<Rigidbody2D>();
-        go.AddComponent<BoxCollider2D>().size = new Vector2(w, h);
+        if (wheel) go.AddComponent<CircleCollider2D>().radius = w / 2;
+        else go.AddComponent<BoxCollider2D>().size = new Vector2(w, h);
         Tk2d(go, parent.name + "_" + name);
         return go;
     }

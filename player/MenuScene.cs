@@ -36,7 +36,7 @@ public static class MenuScene
         popUps.popUps = new[] { quit, info };
         Label(Obj("Text", quit.transform), "Quit the game?");
         Button("Yes", quit, "button_yes", menu, "QuitGame");
-        Label(Obj("Text", info.transform), "Construction Crew");
+        Label(Obj("Text", info.transform), "Info");
 
         new GameObject("AndroidBridgeManager").AddComponent<AndroidBridgeManager>();
 

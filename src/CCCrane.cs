@@ -59,6 +59,10 @@ public class CCCrane : CCVehicle
             // Clamped before input is applied, so one frame can go up to a step past maxDistance.
             anchor.distance = maxDistance;
         }
+        if (anchor.distance < minDistance)
+        {
+            anchor.distance = minDistance;
+        }
 
         if (isDownDown)
         {

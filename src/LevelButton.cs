@@ -21,6 +21,7 @@ public class LevelButton : MonoBehaviour {
     {       
         int currWorld = GameManager.Instance.currentWorld;
         GameManager.Instance.currentLevel = levelNumber;
+        GameManager.Instance.isBonusLevel = false;
        
         string levelName = "World_" + currWorld + "_Level_" + levelNumber;
 

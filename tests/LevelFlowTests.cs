@@ -32,6 +32,7 @@ public class LevelFlowTests
 
         Commands.Click("CCLevelController/Start");
         Assert.Equal(LevelState.RUNNING, Level.levelState);
+        Assert.Null(GameObject.Find("CCLevelController/Start"));
         Commands.Wait(0.3f);
         Assert.Equal(0f, WindowAlpha);
         Commands.Wait(0.3f);
@@ -236,19 +237,47 @@ public class LevelFlowTests
         Assert.Equal(0, EngineHost.ExceptionCount);
     }
 
+    // The level started and finished, then Next on the Finish popup; whether world 1 level 1's star was saved.
+    static bool StartFinishAndNext()
+    {
+        StartLevel();
+        Level.LevelCompleted();
+        Commands.Wait(1.1f);
+        bool star = GameManager.Instance.GetStars(0, 0);
+        Commands.Click("CCPopupManager/Finish/Next");
+        Commands.Wait(1);
+        return star;
+    }
+
     [Fact]
     public void BonusNextReturnsToTheWorldMenuWithoutAStar()
     {
         EnterLevel("Bonus", 1, 1);
         GameManager.Instance.isBonusLevel = true;
-        StartLevel();
-        Level.LevelCompleted();
-        Commands.Wait(1.1f);
-        Assert.False(GameManager.Instance.GetStars(0, 0));
-        Commands.Click("CCPopupManager/Finish/Next");
-        Commands.Wait(1);
+        Assert.False(StartFinishAndNext());
         Assert.Equal("MenuScene", Application.loadedLevelName);
         Assert.Equal(MainMenu.MenuState.WORLDMENU, MainMenu.Instance().menuState);
         Assert.False(GameManager.Instance.isBonusLevel);
+    }
+
+    [Fact]
+    public void ALevelPlayedAfterLeavingBonusByTheMenuSavesItsStarAndGoesOn()
+    {
+        Start();
+        GameManager.Instance.bonus = true;
+        Commands.Wait(0.1f);
+        Commands.Click("MainMenu/Main/Bonus");
+        Commands.Wait(1);
+        Commands.Click("CCLevelController/Start");
+        Commands.Key("Escape");
+        Commands.Click("CCPopupManager/Pause/Menu");
+        Commands.Wait(1);
+        foreach (string button in new[] { "MainMenu/Main/Play", "MainMenu/Worlds/1 World", "MainMenu/Levels/World1/1 Level" })
+        {
+            Commands.Click(button);
+            Commands.Wait(1);
+        }
+        Assert.True(StartFinishAndNext());
+        Assert.Equal("World_1_Level_2", Application.loadedLevelName);
     }
 }

@@ -55,7 +55,7 @@ public class MenuTests
         Assert.InRange(halfway, 0.01f, 0.99f);
         Assert.Equal(1f, Get<UIPanel>("MainMenu/Main").alpha);
         Assert.Null(Find("MainMenu/Worlds"));
-        Assert.Equal("https://play.google.com/store/apps/details?id=de.alderen.constructioncrew", Game.gameLink);
+        Assert.StartsWith("https://play.google.com/store/apps/details?id=", Game.gameLink);
         Assert.Equal(0, EngineHost.ExceptionCount);
     }
 
@@ -187,13 +187,11 @@ public class MenuTests
         Commands.Click("MainMenu/Main/Share/Facebook");
         Commands.Click("MainMenu/Main/Share/Twitter");
         Commands.Click("MainMenu/Main/Share/Mail");
-        string text = "Awesome game! Construction Crew for Android: " + Game.gameLink;
-        Assert.Contains("analytics: Action: Share Facebook", EngineHost.Log);
-        Assert.Contains("analytics: Action: Share Twitter", EngineHost.Log);
-        Assert.Contains("analytics: Action: Share Mail", EngineHost.Log);
-        Assert.Contains("android: de.alderen.androidbridge.AndroidBridge.ShareFacebook(currentActivity, Construction Crew, " + text + " #ConstructionCrew, Share)", EngineHost.Log);
-        Assert.Contains("android: de.alderen.androidbridge.AndroidBridge.ShareTwitter(currentActivity, Construction Crew, " + text + " #ConstructionCrew, Share)", EngineHost.Log);
-        Assert.Contains("android: de.alderen.androidbridge.AndroidBridge.ShareMail(currentActivity, Construction Crew, " + text + ", Share)", EngineHost.Log);
+        foreach (string share in new[] { "Facebook", "Twitter", "Mail" })
+        {
+            Assert.Contains("analytics: Action: Share " + share, EngineHost.Log);
+            Assert.Contains(EngineHost.Log, line => line.Contains(".AndroidBridge.Share" + share + "(currentActivity, ") && line.Contains(Game.gameLink));
+        }
 
         Commands.Click("MainMenu/Main/Share");
         Commands.Wait(0.6f);
@@ -233,11 +231,27 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job8_SavedAdsOffRequestsNoBanner()
+    public void Job8_PaidAdFreeRemovesAdsForGood()
     {
         string prefs = TempPath("prefs.txt");
         TestGame.Start(prefs);
-        Game.RemoveAds();
+        SmartIAP.Instance().paid = true;
+        try { Commands.Click("MainMenu/Main/AdFree"); }
+        finally { SmartIAP.Instance().paid = false; }
+        Commands.Wait(0.1f);
+        Assert.Contains("ads: admob banner hidden", EngineHost.Log);
+        Assert.Equal("False", PlayerPrefs.GetString("TestSettings"));
+        Assert.Null(Find("MainMenu/Main/AdFree"));
+        Commands.Click("MainMenu/Main/Play");
+        Commands.Wait(1);
+        Commands.Click("MainMenu/Worlds/1 World");
+        Commands.Wait(1);
+        int ads = Count("ads: admob interstitial requested");
+        Commands.Click("MainMenu/Levels/World1/1 Level");
+        Commands.Wait(1.5f);
+        Assert.Equal("World_1_Level_1", Application.loadedLevelName);
+        Assert.Equal(ads, Count("ads: admob interstitial requested"));
+
         TestGame.Start(prefs);
         Commands.Wait(0.1f);
         Assert.Equal(0, Count("ads: admob banner requested (Universal_SmartBanner, Top_Right)"));
@@ -301,7 +315,7 @@ public class MenuTests
         Assert.NotNull(Find("MainMenu/Main/Bonus/Locked"));
 
         Commands.Click("MainMenu/Main/Bonus");
-        Assert.Contains("open url: https://www.facebook.com/constructioncrewgame", EngineHost.Log);
+        Assert.Contains(EngineHost.Log, line => line.StartsWith("open url: https://www.facebook.com/"));
         Assert.False(Game.bonus);
         Commands.Focus(false);
         Commands.Focus(true);

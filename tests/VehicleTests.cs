@@ -57,6 +57,7 @@ public class VehicleTests
         CCBagger bagger = Select<CCBagger>();
         WheelJoint2D[] wheels = bagger.GetComponents<WheelJoint2D>();
         AudioSource engine = bagger.audioSource;
+        float start = bagger.transform.position.x;
 
         Hold("Right", 0.5f);
         float early = wheels[0].motor.motorSpeed;
@@ -65,17 +66,24 @@ public class VehicleTests
         Assert.InRange(wheels[0].motor.motorSpeed, -500f, -450f);
         Assert.Equal(wheels[0].motor.motorSpeed, wheels[1].motor.motorSpeed);
         Assert.Equal(15f, wheels[1].motor.maxMotorTorque);
-        Assert.Equal(Math.Abs(bagger.currentSpeed) / 600, engine.pitch, 2);
+        // the wheels turn at the motor speed and roll the bagger right; their spin adds to the engine pitch
+        Assert.Equal(wheels[0].motor.motorSpeed, wheels[0].connectedBody.angularVelocity);
+        Near(2 * Math.Abs(bagger.currentSpeed) / 600, engine.pitch, 0.02f);
         Assert.Equal(engine.pitch + 0.5f, engine.volume, 3);
+        Assert.True(bagger.transform.position.x > start + 5);
 
         Let("Right");
         Commands.Wait(2);
         Assert.InRange(wheels[0].motor.motorSpeed, -1f, 1f);
         Assert.Equal(0.3f, engine.pitch, 3);
         Assert.Equal(0.8f, engine.volume, 3);
+        float stopped = bagger.transform.position.x;
+        Commands.Wait(1);
+        Near(stopped, bagger.transform.position.x, 0.05f);
 
         Hold("Left", 0.5f);
         Assert.InRange(wheels[1].motor.motorSpeed, 100f, 300f);
+        Assert.True(bagger.transform.position.x < stopped);
         Let("Left");
 
         // The d-pad arrows fly the helicopter, whose rotor pitch and volume rise while it is steered.
@@ -139,6 +147,9 @@ public class VehicleTests
         Near(length + 0.625f, While("UpArrow", () => crane.anchor.distance, 0.5f));
         Assert.Equal(75f, While("LeftArrow", () => Speed(crane.slider)));
         Near(crane.maxDistance, While("DownArrow", () => crane.anchor.distance, 4));
+        Hold("UpArrow", 4);
+        Let("UpArrow");
+        Assert.Equal(0.5f, crane.anchor.distance);
 
         CCCraneMove craneMove = Select<CCCraneMove>();
         length = craneMove.anchor.distance;

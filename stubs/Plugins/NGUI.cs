@@ -55,6 +55,18 @@ public class UIButton : MonoBehaviour
     }
 }
 
+// A click sets target active or inactive by state.
+public class UIButtonActivate : MonoBehaviour
+{
+    public GameObject target;
+    public bool state = true;
+
+    void OnClick()
+    {
+        if (target != null) target.SetActive(state);
+    }
+}
+
 // A click flips value and sends functionName(value) to eventReceiver.
 public class UIToggle : MonoBehaviour
 {

@@ -1,4 +1,4 @@
-// Stand-in for the game engine's 2D physics (UnityEngine Rigidbody2D, colliders, joints, Collision2D), written from its callers in src/: no solver, bodies move by their velocity and overlapping boxes get trigger/collision messages.
+// Stand-in for the game engine's 2D physics (UnityEngine Rigidbody2D, colliders, joints, Collision2D), written from its callers in src/: no solver, bodies move by their velocity, wheel motors roll their body and overlapping boxes get trigger/collision messages.
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
@@ -95,9 +95,19 @@ namespace UnityEngine
         internal override IEnumerable<Vector2> LocalPoints() => points;
     }
 
+    public class CircleCollider2D : Collider2D
+    {
+        public Vector2 offset;
+        public float radius = 0.5f;
+        internal override IEnumerable<Vector2> LocalPoints()
+        {
+            for (int i = 0; i < 8; i++) yield return offset + new Vector2(Mathf.Cos(i * Mathf.PI / 4), Mathf.Sin(i * Mathf.PI / 4)) * radius;
+        }
+    }
+
     public struct JointMotor2D { public float motorSpeed, maxMotorTorque; public override string ToString() => $"(speed {motorSpeed:0.###}, torque {maxMotorTorque:0.###})"; }
 
-    /// <summary>Joints keep their settings; nothing is simulated.</summary>
+    /// <summary>Joints keep their settings; only a wheel joint's motor is simulated (Physics2DWorld.Step).</summary>
     public abstract class Joint2D : Behaviour
     {
         public Rigidbody2D connectedBody;
@@ -144,6 +154,17 @@ namespace UnityEngine
 
         internal static void Step(float dt)
         {
+            // A driving wheel motor turns its wheel and rolls its body along the body's x axis by the wheel's radius; no ground, no gravity.
+            foreach (WheelJoint2D j in Object.FindObjectsOfType(typeof(WheelJoint2D)))
+            {
+                Rigidbody2D body = j.GetComponent<Rigidbody2D>();
+                if (!j.enabled || !j.useMotor || j.motor.maxMotorTorque <= 0 || j.connectedBody == null || body == null || body.isKinematic) continue;
+                j.connectedBody.angularVelocity = j.motor.motorSpeed;
+                CircleCollider2D wheel = j.connectedBody.GetComponent<CircleCollider2D>();
+                Vector2 x = body.transform.right;
+                float along = -j.motor.motorSpeed * Mathf.PI / 180 * (wheel == null ? 0 : wheel.radius);
+                body.velocity += x * (along - (body.velocity.x * x.x + body.velocity.y * x.y));
+            }
             foreach (Rigidbody2D b in Object.FindObjectsOfType(typeof(Rigidbody2D)))
                 if (b != null) b.Step(dt);
 
