@@ -15,7 +15,8 @@ public class SmartIAP
     public void Purchase(string productId)
     {
         Debug.Log("billing: purchase " + productId + (paid ? " -> paid" : " -> not paid"));
+        if (!paid || productId != "adfree") return;
         GameObject listener = GameObject.Find("000_GameManager");
-        if (paid && productId == "adfree" && listener != null) listener.SendMessage("RemoveAds");
+        if (listener != null) listener.SendMessage("RemoveAds");
     }
 }

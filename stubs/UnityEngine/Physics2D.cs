@@ -162,7 +162,7 @@ namespace UnityEngine
                 j.connectedBody.angularVelocity = j.motor.motorSpeed;
                 CircleCollider2D wheel = j.connectedBody.GetComponent<CircleCollider2D>();
                 Vector2 x = body.transform.right;
-                float along = -j.motor.motorSpeed * Mathf.PI / 180 * (wheel == null ? 0 : wheel.radius);
+                float along = -j.motor.motorSpeed * Mathf.Deg2Rad * (wheel == null ? 0 : wheel.radius);
                 body.velocity += x * (along - (body.velocity.x * x.x + body.velocity.y * x.y));
             }
             foreach (Rigidbody2D b in Object.FindObjectsOfType(typeof(Rigidbody2D)))
