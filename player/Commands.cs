@@ -188,7 +188,7 @@ public static class Commands
             .Concat(ty.GetProperties(BindingFlags.Instance | BindingFlags.Public).Where(p => p.GetIndexParameters().Length == 0).Select(p => p.Name + "=" + Format(p.GetValue(v))))) + "}";
     }
 
-    // The inspector: Component.field VALUE (bool, int, float, string or enum).
+    // The inspector: Component.field VALUE (bool, int, float, string or enum; null clears a reference).
     public static void Set(string path, string componentField, string value)
     {
         string[] cf = componentField.Split('.');
@@ -197,7 +197,7 @@ public static class Commands
         FieldInfo f = c.GetType().GetField(cf[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy);
         PropertyInfo p = f == null ? c.GetType().GetProperty(cf[1]) : null;
         Type ty = f?.FieldType ?? p?.PropertyType ?? throw new ArgumentException(cf[0] + " has no field " + cf[1]);
-        object v = ty.IsEnum ? Enum.Parse(ty, value, true) : ty == typeof(string) ? value : Convert.ChangeType(value, ty, Inv);
+        object v = value == "null" && !ty.IsValueType ? null : ty.IsEnum ? Enum.Parse(ty, value, true) : ty == typeof(string) ? value : Convert.ChangeType(value, ty, Inv);
         if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
     }
 

@@ -17,7 +17,7 @@ public static class LevelProps
         Box(fuse, 0.2f, 0.3f, false);
         fuse.AddComponent<CollisionHelperLoad>().load = bomb;
 
-        // Goals: type goal with four edges, generic goal counting one load, vehicle goal (no freezing or snapping), brick wall.
+        // Goals: type goal with four edges, generic goal counting one load, vehicle goal, brick wall.
         CCGoalType typeGoal = Goal<CCGoalType>("GoalType", 52);
         Edges<CCGoalHelper>(typeGoal, ColliderType.TOP, ColliderType.BOTTOM, ColliderType.LEFT, ColliderType.RIGHT);
         CCGoalGeneric genericGoal = Goal<CCGoalGeneric>("GoalGeneric", 56);
@@ -25,7 +25,6 @@ public static class LevelProps
         Edges<CCGoalHelper>(genericGoal, ColliderType.BOTTOM);
         CCGoalVehicle vehicleGoal = Goal<CCGoalVehicle>("GoalVehicle", 62);
         vehicleGoal.vehicleType = VehicleType.TRUCK;
-        vehicleGoal.getSolid = vehicleGoal.snap = false;
         vehicleGoal.icon = Tk2d(Obj("Icon", vehicleGoal.transform, 0, 1), "VehicleButton");
         vehicleGoal.highlight = Tk2d(Obj("Highlight", vehicleGoal.transform, 0, 0), "GoalHighlight");
         Edges<CCGoalHelperVehicle>(vehicleGoal, ColliderType.LEFT, ColliderType.RIGHT);

@@ -23,8 +23,6 @@ public class Boom : MonoBehaviour {
 
     public void makeBoom()
     {
-        // Deactivated first so the object vanishes as the explosion appears in its place.
-        gameObject.SetActive(false);
         // Without a Spawn the object just disappears silently.
         if (Spawn != null)
         {
@@ -35,5 +33,8 @@ public class Boom : MonoBehaviour {
                 explosionSound.Play();
             }
         }
+        // Deactivated last, as an inactive object's audio source cannot play; the object still
+        // vanishes in the frame the explosion appears in its place.
+        gameObject.SetActive(false);
     }
 }

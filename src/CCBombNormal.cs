@@ -20,7 +20,6 @@ public class CCBombNormal : CCLoad {
     public void Boom()
     {
 
-        gameObject.SetActive(false);
         if (Spawn != null)
         {
             Spawn.transform.position = gameObject.transform.position;
@@ -32,6 +31,8 @@ public class CCBombNormal : CCLoad {
                 explosionSound.Play();
             }
         }
+        // Deactivated after the sound, which an inactive object cannot play.
+        gameObject.SetActive(false);
     }
 
 	// Update is called once per frame
@@ -71,7 +72,7 @@ public class CCBombNormal : CCLoad {
                 if (damage >= 1)
                 {
                     isGrabbed = false;
-                    highlight.gameObject.SetActive(false);
+                    if (highlight) highlight.gameObject.SetActive(false);
                     loadActive = false;
                     loadSprite.color = new Color(0.35f, 0.35f, 0.35f, 1);
                     Boom();

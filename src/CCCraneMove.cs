@@ -146,7 +146,7 @@ public class CCCraneMove : CCVehicle {
             Grab();
         }
 
-        if (loadTouched || grabbedLoad != null)
+        if ((loadTouched || grabbedLoad != null) && CCVehicleController.Instance().IsCurrentVehicle(this))
         {
             CCGUI.Instance().setGrabVisible(true);
         }
@@ -216,11 +216,10 @@ public class CCCraneMove : CCVehicle {
             if (triggerGrab && !collision.gameObject.GetComponent<Rigidbody2D>().isKinematic)
             {
                 triggerGrab = false;
-                grabbedLoad = collision.gameObject.GetComponent<CCLoad>();
-                // Without a free hinge or a grabbable load, grabbedLoad is still set but no joint
-                // is made.
-                if (grabHinge == null && grabbedLoad.canBeGrabbed)
+                // Without a free hinge or a grabbable load, nothing is held and no joint is made.
+                if (grabHinge == null && collision.gameObject.GetComponent<CCLoad>().canBeGrabbed)
                 {
+                    grabbedLoad = collision.gameObject.GetComponent<CCLoad>();
                     grabbedLoad.canBeGrabbed = false;
                     grabbedLoad.isGrabbed = true;
                     grabHinge = anchor.gameObject.AddComponent<HingeJoint2D>() as HingeJoint2D;

@@ -69,14 +69,14 @@ public class CCGoalVehicle : CCGoal
 				}
 				solved = true;
 
-				// This freezes and snaps connectedLoad, not the vehicle, and connectedLoad is
-				// never set by the vehicle helper.
+				// This freezes and snaps the vehicle; connectedLoad is never set by the vehicle helper.
 				if(getSolid)
-					connectedLoad.gameObject.GetComponent<Rigidbody2D>().isKinematic = true;
+					connectedVehicle.gameObject.GetComponent<Rigidbody2D>().isKinematic = true;
 
 				if(snap)
 				{
-					SnapLoad();
+					connectedVehicle.transform.position = transform.position;
+					connectedVehicle.transform.rotation = transform.rotation;
 				}
 			}
 		}

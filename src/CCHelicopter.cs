@@ -141,14 +141,14 @@ public class CCHelicopter : CCVehicle {
 			Grab ();
 
 
-		if(loadTouched || grabbedLoad)
+		if((loadTouched || grabbedLoad) && CCVehicleController.Instance().IsCurrentVehicle(this))
 		{
 			CCGUI.Instance().setGrabVisible(true);
 		}
 		else
 		{
-			// Only the controlled vehicle may hide the grab button, so an inactive helicopter
-			// cannot hide another vehicle's button.
+			// Only the controlled vehicle may show or hide the grab button, so an inactive
+			// helicopter cannot change another vehicle's button.
 			if(CCVehicleController.Instance().IsCurrentVehicle(this))
 			{
 				CCGUI.Instance().setGrabVisible(false);
@@ -241,11 +241,10 @@ public class CCHelicopter : CCVehicle {
 			if(triggerGrab && !collision.gameObject.GetComponent<Rigidbody2D>().isKinematic)
 			{
 				triggerGrab = false;
-				grabbedLoad = collision.gameObject.GetComponent<CCLoad>();
-				// grabbedLoad is set even when no hinge is made, so a later Grab() call only
-				// clears it.
-				if(grabHinge == null && grabbedLoad.canBeGrabbed)
+				// Without a free hinge or a grabbable load, nothing is held and no hinge is made.
+				if(grabHinge == null && collision.gameObject.GetComponent<CCLoad>().canBeGrabbed)
 				{
+					grabbedLoad = collision.gameObject.GetComponent<CCLoad>();
 					grabbedLoad.canBeGrabbed = false;
 					grabbedLoad.isGrabbed = true;
 

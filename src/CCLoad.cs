@@ -114,7 +114,7 @@ public class CCLoad : MonoBehaviour, ICollision
 			{
 				isGrabbed = false;
 
-				highlight.gameObject.SetActive(false);
+				if(highlight) highlight.gameObject.SetActive(false);
 				
 				loadActive = false;
 

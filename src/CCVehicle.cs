@@ -212,19 +212,20 @@ public class CCVehicle : MonoBehaviour, ICollision
 	public void SetPitchSeil(float pitch)
 	{
 		// Pitch is offset by 0.75, so a current_v of 0 gives pitch 0.75 and 1 gives 1.75.
-		if(GameManager.Instance.useSound) audioSourceSeil.pitch = pitch + 0.75f;
+		if(GameManager.Instance.useSound && audioSourceSeil) audioSourceSeil.pitch = pitch + 0.75f;
 	}
 	
 	public void SetVolumeSeil(float volume)
 	{
 		// Volume is offset by -0.5, so inputs below 0.5 give a negative value.
-		if(GameManager.Instance.useSound) audioSourceSeil.volume = volume - 0.5f;
+		if(GameManager.Instance.useSound && audioSourceSeil) audioSourceSeil.volume = volume - 0.5f;
 	}
 	
 	public virtual void Awake()
 	{
 		// With sound off, audioSource and audioSourceSeil stay null. Every Set* call checks
-		// useSound for this reason.
+		// useSound for this reason; the winch setters also check audioSourceSeil, which stays null
+		// without a winch clip.
 		if(GameManager.Instance.useSound)
         {
         	audioSource = gameObject.AddComponent<AudioSource>();

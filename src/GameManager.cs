@@ -63,7 +63,7 @@ public class GameManager : MonoBehaviour
  
         public bool firstStart = true;
  
-        public bool DEBUGMODE = true;
+        public bool DEBUGMODE = false;
  
         public float menuBlendTime = 0.25f;
  
@@ -402,7 +402,7 @@ public class GameManager : MonoBehaviour
 			  GetWWWAdmob();
 			  GetWWWChartBoost();
               
-              // DEBUGMODE defaults to true. TestStars wipes every stored preference, including
+              // DEBUGMODE defaults to false. TestStars wipes every stored preference, including
               // sound, music, ad and remote flags. It then sets all stars in memory only, after
               // this call has already loaded the other fields.
               if(this.DEBUGMODE)
@@ -485,7 +485,9 @@ public class GameManager : MonoBehaviour
             DontDestroyOnLoad(this);//if u want 1 instance in the game
  
             // Together with DontDestroyOnLoad, this keeps only the component held in _instance and
-            // removes the whole object of any other.
+            // removes the whole object of any other. The first one, whose Awake may run before the
+            // Instance getter assigns it, becomes _instance.
+            if (_instance == null) _instance = this;
             if (_instance != this) //if u want 1 instance in the game
             {
                 Destroy(this.gameObject);

@@ -188,11 +188,11 @@ public class Water2D : MonoBehaviour {
     void CalculateUVs() {
         // INFO: see unity uv coordinates, flipped on v
 
-        // To make proper uvs independent from water position, we need to subtract waterNode x from everything
+        // The vertices are local, from 0 to width, so the uvs are independent from the water's position
         Vector2[] newUVs = new Vector2[mesh.vertices.Length];
         for (int i = 0; i < mesh.vertices.Length / 2; i++) {
             // distances from 0 to X
-            float x = (mesh.vertices[i].x - transform.position.x);
+            float x = mesh.vertices[i].x;
             // u = x / width * repeatU. For example x 2.5, width 5 and repeatU 2 give u = 1. v is
             // -0.01 along the top and -repeatV along the bottom.
             float uvx = x / waterSettings.width * textureSettings.repeatU;
@@ -204,7 +204,7 @@ public class Water2D : MonoBehaviour {
         // Bottom
         for (int i = mesh.vertices.Length / 2; i < mesh.vertices.Length; i++) {
             // distances from 0 to X
-            float x = (mesh.vertices[i].x - transform.position.x);
+            float x = mesh.vertices[i].x;
             float uvx = x / waterSettings.width * textureSettings.repeatU;
             float uvy = -textureSettings.repeatV;
 

@@ -12,9 +12,12 @@ public class GameManagerTests
 		first.SetStars(2, 4, true);
 		Object.DestroyImmediate(first.gameObject);
 
-		GameManager second = GameManager.Instance;
+		GameManager second = GameManager.Instance;   // made by the getter, as a level played on its own makes it
 		Assert.NotSame(first, second);
-		second.GetAllStars();
+		second.Init();
+		EngineHost.Frame();
+		Assert.True(second);
+		Assert.Same(second, GameManager.Instance);
 		Assert.True(second.GetStars(2, 4));
 		Assert.Equal(1, second.GetStarsInWorld(2));
 		for (int w = 0; w < 8; w++)

@@ -53,11 +53,13 @@ public class PropsTests
         Commands.Wait(0.1f);
         Assert.True(Get<CCGoalGeneric>("GoalGeneric").solved);
 
-        Commands.Move("CCTruck", 62, 0);
+        Commands.Move("CCTruck", 62.3f, 0.2f);
         Commands.Wait(0.1f);
         Assert.True(Get<CCGoalVehicle>("GoalVehicle").solved);
         Assert.True(Active("GoalVehicle/Highlight"));
-        Assert.False(Get<Rigidbody2D>("CCTruck").isKinematic);     // no freezing or snapping on the vehicle goal
+        Assert.True(Get<Rigidbody2D>("CCTruck").isKinematic);      // the vehicle goal freezes and snaps the truck
+        Near(62, Get<Rigidbody2D>("CCTruck").transform.position.x, 0.001f);
+        Near(0, Get<Rigidbody2D>("CCTruck").transform.position.y, 0.001f);
         Assert.Equal(2, EngineHost.Log.Count(l => l == "sound: Ding"));
 
         CCGoal wall = Get<PBrickDestroy>("Wall");
@@ -92,6 +94,7 @@ public class PropsTests
         Near(Color.yellow.g, bar.damageBar.color.g);
         Assert.Equal(LevelState.RUNNING, CCLevelController.Instance().levelState);
 
+        Commands.Set("Load", "CCLoadNormal.highlight", "null");    // a load with no highlight explodes too
         HitFromBelow("Load", 15);
         Assert.Equal(1, load.damage);
         Assert.True(Active("Load/Explosion"));
@@ -207,6 +210,7 @@ public class PropsTests
         Commands.Push("Crate", 0, 0);
         Assert.False(Active("Effects/Barrel"));
         Assert.True(Active("Effects/BarrelExplosion"));
+        Assert.Contains("sound: Explosion", EngineHost.Log);
         Commands.Wait(0.6f);
         Assert.False(Active("Effects/BarrelExplosion"));
 

@@ -111,6 +111,7 @@ public class VehicleTests
         Assert.Equal(-50f, While("Release", () => Speed(bagger.arm03)));
         Assert.Equal(0f, Speed(bagger.arm01) + Speed(bagger.arm02) + Speed(bagger.arm03));
 
+        Commands.Set("CCTruck", "CCTruck.audioSourceSeil", "null");   // as a truck without a winch clip has it
         CCTruck truck = Select<CCTruck>();
         Assert.Equal(-50f, While("Drag", () => Speed(truck.klappe)));
         Assert.Equal(50f, While("Release", () => Speed(truck.klappe)));
@@ -227,6 +228,9 @@ public class VehicleTests
     {
         Enter();
         CCCrane crane = Select<CCCrane>();
+        Commands.Move("Load", GameObject.Find("CCCraneMove/Hook").transform.position.x - 0.3f, GameObject.Find("CCCraneMove/Hook").transform.position.y);
+        Commands.Wait(0.1f);
+        Assert.Null(GameObject.Find("CCGUI/Grab"));             // another crane's touch shows no grab for this one
         Vector3 hook = crane.anchor.transform.position;
         Commands.Set("Load", "Rigidbody2D.isKinematic", "true");
         Commands.Move("Load", hook.x - 0.3f, hook.y);

@@ -17,7 +17,12 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
 
         static void Log(AudioClip c) { if (c != null) Debug.Log("sound: " + c.name); }
-        public void Play() { isPlaying = clip != null; Log(clip); }
+        /// <summary>As the engine: a source on an inactive object or disabled does not play.</summary>
+        public void Play()
+        {
+            if (!enabled || !gameObject.activeInHierarchy) { Debug.LogWarning("Can not play a disabled audio source"); return; }
+            isPlaying = clip != null; Log(clip);
+        }
         public void PlayOneShot(AudioClip c, float volumeScale = 1) => Log(c);
         public void Stop() => isPlaying = false;
     }
