@@ -58,8 +58,8 @@ public class PropsTests
         Assert.True(Get<CCGoalVehicle>("GoalVehicle").solved);
         Assert.True(Active("GoalVehicle/Highlight"));
         Assert.True(Get<Rigidbody2D>("CCTruck").isKinematic);      // the vehicle goal freezes and snaps the truck
-        Near(62, Get<Rigidbody2D>("CCTruck").transform.position.x, 0.001f);
-        Near(0, Get<Rigidbody2D>("CCTruck").transform.position.y, 0.001f);
+        Near(62, Get<Transform>("CCTruck").position.x, 0.001f);
+        Near(0, Get<Transform>("CCTruck").position.y, 0.001f);
         Assert.Equal(2, EngineHost.Log.Count(l => l == "sound: Ding"));
 
         CCGoal wall = Get<PBrickDestroy>("Wall");

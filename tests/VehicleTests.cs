@@ -228,7 +228,8 @@ public class VehicleTests
     {
         Enter();
         CCCrane crane = Select<CCCrane>();
-        Commands.Move("Load", GameObject.Find("CCCraneMove/Hook").transform.position.x - 0.3f, GameObject.Find("CCCraneMove/Hook").transform.position.y);
+        Vector3 otherHook = GameObject.Find("CCCraneMove/Hook").transform.position;
+        Commands.Move("Load", otherHook.x - 0.3f, otherHook.y);
         Commands.Wait(0.1f);
         Assert.Null(GameObject.Find("CCGUI/Grab"));             // another crane's touch shows no grab for this one
         Vector3 hook = crane.anchor.transform.position;
