@@ -13,7 +13,7 @@ public class AnimateAlpha : MonoBehaviour {
         // widget.
         alpha = Mathf.Clamp01(alpha);
         if(uiWidget == null) {
-            uiWidget = (UIWidget)GetComponent<UIWidget>();
+            uiWidget = GetComponent<UIWidget>();
         }
 
         // Only writes on change, so an unchanged alpha does not mark the widget for rebuild each

@@ -222,7 +222,7 @@ public class CCCraneMove : CCVehicle {
                     grabbedLoad = collision.gameObject.GetComponent<CCLoad>();
                     grabbedLoad.canBeGrabbed = false;
                     grabbedLoad.isGrabbed = true;
-                    grabHinge = anchor.gameObject.AddComponent<HingeJoint2D>() as HingeJoint2D;
+                    grabHinge = anchor.gameObject.AddComponent<HingeJoint2D>();
                     grabHinge.connectedBody = collision.gameObject.GetComponent<Rigidbody2D>();
                     // The hinge pins both bodies at the first contact point, expressed in each
                     // body's local space.

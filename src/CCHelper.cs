@@ -45,12 +45,9 @@ public class CCHelper
 	}
 
 	/// <summary>
-	/// Absolute tolerance of 0.1: 5.0 and 5.09 count as equal, 5.0 and 5.1 do not; absA and absB
-	/// are unused.
+	/// Absolute tolerance of 0.1: 5.0 and 5.09 count as equal, 5.0 and 5.1 do not.
 	/// </summary>
 	public static bool NearlyEqual(float a, float b) {
-		float absA = Mathf.Abs(a);
-		float absB = Mathf.Abs(b);
 		if(a == b)
 			return true;
 		if(Mathf.Abs(a - b) < 0.1f)
