@@ -109,14 +109,14 @@ public class CCCamera : MonoBehaviour
     {
         followPoint = pGoal.transform;
     }
-  	public void SetFollowPoint(Transform ptransform)
+  	public void SetFollowPoint(Transform pTransform)
     {
 		// A TransformHelper with a transform set redirects the follow target to that transform.
-		TransformHelper helper = ptransform.gameObject.GetComponent<TransformHelper>();
+		TransformHelper helper = pTransform.gameObject.GetComponent<TransformHelper>();
 		if(helper!=null && helper.myTransform !=null){
 			followPoint = helper.myTransform;		
 		}else{
-			followPoint = ptransform;
+			followPoint = pTransform;
 		}
     }
     /// <summary>

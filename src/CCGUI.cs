@@ -190,12 +190,12 @@ public class CCGUI : MonoBehaviour {
 	void Update () {
 		//input joytick digital
 		VCAnalogJoystickBase joystick = VCAnalogJoystickBase.GetInstance("bla");
-		VCDPadBase vcANaloga = VCDPadBase.GetInstance("JoystickDigital");
+		VCDPadBase dPad = VCDPadBase.GetInstance("JoystickDigital");
         // Input is only forwarded while the level runs; otherwise GUIused keeps its last value.
-        if (vcANaloga && CCLevelController.Instance().levelState == LevelState.RUNNING)
+        if (dPad && CCLevelController.Instance().levelState == LevelState.RUNNING)
         {
 		    bool inputUsed = false;
-		    if(vcANaloga.Left)
+		    if(dPad.Left)
             {
                 // Each direction gets the analog axis value as its factor, so a vehicle's speed
                 // scales with how far the stick is pushed.
@@ -206,7 +206,7 @@ public class CCGUI : MonoBehaviour {
             {
                 CCVehicleController.Instance().Left(false,0f);
             }
-		    if(vcANaloga.Right)
+		    if(dPad.Right)
             {
                 CCVehicleController.Instance().Right(true, joystick.AxisX);
                 inputUsed = true;
@@ -215,7 +215,7 @@ public class CCGUI : MonoBehaviour {
             {
                 CCVehicleController.Instance().Right(false,0f);
             }
-		    if(vcANaloga.Up)
+		    if(dPad.Up)
             {
                 CCVehicleController.Instance().Up(true,joystick.AxisY);
                 inputUsed = true;
@@ -224,7 +224,7 @@ public class CCGUI : MonoBehaviour {
             {
                 CCVehicleController.Instance().Up(false,0f);
             }
-		    if(vcANaloga.Down)
+		    if(dPad.Down)
             {
                 CCVehicleController.Instance().Down(true,joystick.AxisY);
                 inputUsed = true;

@@ -35,7 +35,7 @@ public class CCTaskManager : MonoBehaviour
 		
 		// Sorting by order makes messages appear in ascending order, because only one message can
 		// be shown at a time.
-		Array.Sort(tasks, delegate(CCTask user1, CCTask user2) {	return user1.order.CompareTo(user2.order);	 });
+		Array.Sort(tasks, delegate(CCTask task1, CCTask task2) {	return task1.order.CompareTo(task2.order);	 });
 		
 		// Goals and tutorials start hidden and appear only when their task's message is shown.
 		HideTaskGoals();

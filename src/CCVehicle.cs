@@ -331,16 +331,16 @@ public class CCVehicle : MonoBehaviour, ICollision
         {
 	        if(allWheels.Length > 0)
 	        {
-	        	// A speed of 600 maps to factor 1. The sum is clamped to 0.3–2, so the pitch never
+	        	// A speed of 600 maps to pitch 1. The sum is clamped to 0.3–2, so the pitch never
 	        	// drops to silence.
-	        	float factor_1 = Mathf.Abs(currentSpeed)/600.0f;
+	        	float target_pitch = Mathf.Abs(currentSpeed)/600.0f;
 	        	// This reads the first wheel's connected body and assumes it is set.
-	        	float factor_2 = Mathf.Abs(allWheels[0].connectedBody.angularVelocity)/600.0f;
+	        	float wheel_pitch = Mathf.Abs(allWheels[0].connectedBody.angularVelocity)/600.0f;
 	        	
-	        	float factor = Mathf.Clamp(factor_2+factor_1,0.3f,2.0f);
+	        	float should_pitch = Mathf.Clamp(wheel_pitch+target_pitch,0.3f,2.0f);
 	        
-	        	SetPitch(factor);
-	        	SetVolume(factor+0.5f);
+	        	SetPitch(should_pitch);
+	        	SetVolume(should_pitch+0.5f);
 	  		}
   		}
 	}

@@ -20,7 +20,7 @@ public class CCVehicleController : MonoBehaviour
 		allVehicles = FindObjectsOfType(typeof(CCVehicle)) as CCVehicle[];	
 		
 		// Sorting by order fixes the indices used by buttons and by NextVehicle.
-		Array.Sort(allVehicles, delegate(CCVehicle user1, CCVehicle user2) {	return user1.order.CompareTo(user2.order);	 });
+		Array.Sort(allVehicles, delegate(CCVehicle vehicle1, CCVehicle vehicle2) {	return vehicle1.order.CompareTo(vehicle2.order);	 });
 	}
 	
 	void Start()

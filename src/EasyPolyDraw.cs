@@ -30,9 +30,7 @@ public class EasyPolyDraw : MonoBehaviour {
 			if(meshRenderer == null) {
 				meshRenderer = this.GetComponent<MeshRenderer>();
 			}
-			//Test Poly Draw
-
-			Test();
+			BuildMesh();
 		}
 	}
 	
@@ -53,13 +51,13 @@ public class EasyPolyDraw : MonoBehaviour {
 			}
 
 			if(update) {
-				Test();
+				BuildMesh();
 				update = false;
 			}
 		}
 	}
 
-	private void Test() {
+	private void BuildMesh() {
 		
 		// Uses only the collider's first path, in local space. Vertices stay index-for-index with
 		// the points, so Triangulator indices apply directly.

@@ -4,16 +4,16 @@ using UnityEngine;
 /// Plays its AudioSource once when spawned, respecting the global sound setting.
 /// </summary>
 public class ExplosionSound : MonoBehaviour {
-    private AudioSource explosionSound2;
+    private AudioSource explosionSound;
 	// Use this for initialization
 	void Awake () {
-        explosionSound2 = GetComponent<AudioSource>();
+        explosionSound = GetComponent<AudioSource>();
 	}
 	
 	void Start () {
         if (GameManager.Instance.useSound)
         {
-            explosionSound2.Play();
+            explosionSound.Play();
         }
 	}
 	void Update () {

@@ -49,13 +49,13 @@ public class SettingsButton : MonoBehaviour {
 	}
 
     /// <summary>
-    /// c is the toggle state, true meaning music off.
+    /// pMuted is the toggle state, true meaning music off.
     /// </summary>
-    public void MusicChange(bool c)
+    public void MusicChange(bool pMuted)
     {
-        GameManager.Instance.SetMusic(!c);
+        GameManager.Instance.SetMusic(!pMuted);
 
-        if (!c)
+        if (!pMuted)
         {
             SoundManager.Instance().PlayAudioLoop("Song");
         }
@@ -66,9 +66,9 @@ public class SettingsButton : MonoBehaviour {
         
     }
 
-    public void SoundChange(bool c2)
+    public void SoundChange(bool pMuted)
     {
-        GameManager.Instance.SetSound(!c2);
+        GameManager.Instance.SetSound(!pMuted);
     }
 
     public void ToggleLanguage()
