@@ -20,7 +20,7 @@ public class CCButton : MonoBehaviour, ITrigger {
     [PreFabOverrideAttribute]
     public bool canBeDisabled = true;
 
-    IButton b;
+    IButton targetButton;
 
     bool inSound = true;
 
@@ -94,8 +94,8 @@ public class CCButton : MonoBehaviour, ITrigger {
 
     void Awake()
     {
-        // The target must implement IButton; otherwise b is null and FixedUpdate throws.
-        b = target.GetComponent(typeof(IButton)) as IButton;
+        // The target must implement IButton; otherwise targetButton is null and FixedUpdate throws.
+        targetButton = target.GetComponent(typeof(IButton)) as IButton;
         buttonSound = gameObject.GetComponent<AudioSource>();
     }
 
@@ -107,7 +107,7 @@ public class CCButton : MonoBehaviour, ITrigger {
 	void FixedUpdate() {
         // Reports the state each physics step; OnTriggerStay2D sets isOn again while something
         // stays on the button.
-        b.OnButton(isOn);
+        targetButton.OnButton(isOn);
 
         if (isOn && !on.gameObject.activeSelf)
         {

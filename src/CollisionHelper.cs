@@ -4,23 +4,23 @@ public class CollisionHelper : MonoBehaviour {
 
 	public CCVehicle vehicle;
 
-	private ICollision c;
+	private ICollision collisionReceiver;
 	
 	// Use this for initialization
 	void Awake () {
 		// Forwards 2D collisions to the ICollision on vehicle; it throws if none is found.
-		c = vehicle.GetComponent (typeof(ICollision)) as ICollision;
+		collisionReceiver = vehicle.GetComponent (typeof(ICollision)) as ICollision;
 	}
 
 	void OnCollisionStay2D(Collision2D coll) {
-		c.CollisionStay (coll);
+		collisionReceiver.CollisionStay (coll);
 	}
 	
 	void OnCollisionExit2D(Collision2D coll) {
-		c.CollisionExit (coll);
+		collisionReceiver.CollisionExit (coll);
 	}
 	
 	void OnCollisionEnter2D(Collision2D coll) {
-		c.CollisionEnter (coll);
+		collisionReceiver.CollisionEnter (coll);
 	}
 }

@@ -4,30 +4,30 @@ public class CollisionHelperGameObject : MonoBehaviour {
  	
 	public GameObject vehicle;
 	
-	private ITrigger c;
+	private ITrigger triggerReceiver;
 	
 	// Use this for initialization
 	void Awake () {
 		// Receives forwarded trigger calls; vehicle must carry an ITrigger.
-		c = vehicle.GetComponent (typeof(ITrigger)) as ITrigger;
+		triggerReceiver = vehicle.GetComponent (typeof(ITrigger)) as ITrigger;
 	}
 
 	void OnTriggerEnter2D(Collider2D coll) {
 		// Contacts with objects tagged Anchor are never forwarded.
 		if (coll.gameObject.tag != "Anchor") {
-            c.OnTriggerEnter2D (coll);
+            triggerReceiver.OnTriggerEnter2D (coll);
         }
     }
 
     void OnTriggerExit2D(Collider2D coll) {
 		if (coll.gameObject.tag != "Anchor") {
-            c.OnTriggerExit2D (coll);
+            triggerReceiver.OnTriggerExit2D (coll);
 		}
 	}
 
 	void OnTriggerStay2D(Collider2D coll) {
 		if (coll.gameObject.tag != "Anchor") {
-			c.OnTriggerStay2D (coll);
+			triggerReceiver.OnTriggerStay2D (coll);
 		}
 	}
 }
