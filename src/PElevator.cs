@@ -104,15 +104,15 @@ public class PElevator : MonoBehaviour, IButton {
 			{
 			case ElevatorState.UP:
 
-                     Vector3 newPosition = elevator.GetComponent<Rigidbody2D>().transform.position + Vector3.up * Time.deltaTime * speedFactor;
+                     Vector3 upPosition = elevator.GetComponent<Rigidbody2D>().transform.position + Vector3.up * Time.deltaTime * speedFactor;
                     // Overshooting the end height in a step is clamped to the end, so the lift
                     // stops exactly there before it waits.
-                    if (newPosition.y > endHeight)
+                    if (upPosition.y > endHeight)
 				{
-                    Vector3 newPosition2 = elevator.GetComponent<Rigidbody2D>().transform.position;
+                    Vector3 endPosition = elevator.GetComponent<Rigidbody2D>().transform.position;
                     
-                    newPosition2.y = endHeight;
-                    elevator.GetComponent<Rigidbody2D>().MovePosition(newPosition2);
+                    endPosition.y = endHeight;
+                    elevator.GetComponent<Rigidbody2D>().MovePosition(endPosition);
                     elevatorState = ElevatorState.WAIT;
 
 					// Starts only once per arrival, because the state leaves UP right here. A
@@ -122,19 +122,19 @@ public class PElevator : MonoBehaviour, IButton {
 				}
 				else
 				{
-					elevator.GetComponent<Rigidbody2D>().MovePosition(newPosition);
+					elevator.GetComponent<Rigidbody2D>().MovePosition(upPosition);
 				}
 				break;
 			case ElevatorState.DOWN:
-                Vector3 newPosition4 = elevator.GetComponent<Rigidbody2D>().transform.position - Vector3.up * Time.deltaTime * speedFactor;
-                if (newPosition4.y < startHeight)
+                Vector3 downPosition = elevator.GetComponent<Rigidbody2D>().transform.position - Vector3.up * Time.deltaTime * speedFactor;
+                if (downPosition.y < startHeight)
 				{
 
-                    Vector3 newPosition5 = elevator.GetComponent<Rigidbody2D>().transform.position;
+                    Vector3 startPosition = elevator.GetComponent<Rigidbody2D>().transform.position;
                     
-                    newPosition5.y = startHeight;
+                    startPosition.y = startHeight;
 
-                    elevator.GetComponent<Rigidbody2D>().MovePosition(newPosition5);
+                    elevator.GetComponent<Rigidbody2D>().MovePosition(startPosition);
                     elevatorState = ElevatorState.WAIT;
 
 					StartCoroutine(WaitDown());
@@ -142,7 +142,7 @@ public class PElevator : MonoBehaviour, IButton {
 				}
 				else
 				{
-					elevator.GetComponent<Rigidbody2D>().MovePosition(newPosition4);
+					elevator.GetComponent<Rigidbody2D>().MovePosition(downPosition);
 
 				}
 
@@ -171,10 +171,10 @@ public class PElevator : MonoBehaviour, IButton {
 
                             if (elevator.GetComponent<Rigidbody2D>().transform.position.y > endHeight)
                             {
-                                Vector3 newPosition2 = elevator.GetComponent<Rigidbody2D>().transform.position;
+                                Vector3 endPosition = elevator.GetComponent<Rigidbody2D>().transform.position;
 
-                                newPosition2.y = endHeight;
-                                elevator.GetComponent<Rigidbody2D>().MovePosition(newPosition2);
+                                endPosition.y = endHeight;
+                                elevator.GetComponent<Rigidbody2D>().MovePosition(endPosition);
                                 elevatorState = ElevatorState.WAIT;
 
                                 StartCoroutine(WaitUp());
@@ -187,11 +187,11 @@ public class PElevator : MonoBehaviour, IButton {
                             if (elevator.GetComponent<Rigidbody2D>().transform.position.y < startHeight)
                             {
 
-                                Vector3 newPosition5 = elevator.GetComponent<Rigidbody2D>().transform.position;
+                                Vector3 startPosition = elevator.GetComponent<Rigidbody2D>().transform.position;
 
-                                newPosition5.y = startHeight;
+                                startPosition.y = startHeight;
 
-                                elevator.GetComponent<Rigidbody2D>().MovePosition(newPosition5);
+                                elevator.GetComponent<Rigidbody2D>().MovePosition(startPosition);
                                 elevatorState = ElevatorState.WAIT;
 
                                 StartCoroutine(WaitDown());
@@ -243,41 +243,41 @@ public class PElevator : MonoBehaviour, IButton {
                 switch (elevatorState)
                 {
                     case ElevatorState.UP:
-                        Vector3 newPosition = elevator.GetComponent<Rigidbody2D>().transform.position + Vector3.up * Time.deltaTime * speedFactor;
+                        Vector3 upPosition = elevator.GetComponent<Rigidbody2D>().transform.position + Vector3.up * Time.deltaTime * speedFactor;
                         // The signal stays on only while moving. At the end the lift is pinned
                         // again each step and the signal is turned off.
-                        if (newPosition.y < endHeight)
+                        if (upPosition.y < endHeight)
                         {
                             signal.SetSignal(true);
-                            elevator.GetComponent<Rigidbody2D>().MovePosition(newPosition);
+                            elevator.GetComponent<Rigidbody2D>().MovePosition(upPosition);
                         }
                         else
                         {
 
-                            Vector3 newPosition2 = elevator.GetComponent<Rigidbody2D>().transform.position;
+                            Vector3 endPosition = elevator.GetComponent<Rigidbody2D>().transform.position;
 
-                            newPosition2.y = endHeight;
-                            elevator.GetComponent<Rigidbody2D>().MovePosition(newPosition2);
+                            endPosition.y = endHeight;
+                            elevator.GetComponent<Rigidbody2D>().MovePosition(endPosition);
 
                             signal.SetSignal(false);
 
                         }
                         break;
                     case ElevatorState.DOWN:
-                        Vector3 newPosition4 = elevator.GetComponent<Rigidbody2D>().transform.position - Vector3.up * Time.deltaTime * speedFactor;
-                        if (newPosition4.y > startHeight)
+                        Vector3 downPosition = elevator.GetComponent<Rigidbody2D>().transform.position - Vector3.up * Time.deltaTime * speedFactor;
+                        if (downPosition.y > startHeight)
                         {
                             signal.SetSignal(true);
-                            elevator.GetComponent<Rigidbody2D>().MovePosition(newPosition4);
+                            elevator.GetComponent<Rigidbody2D>().MovePosition(downPosition);
 
                         }
                         else
                         {
-                            Vector3 newPosition5 = elevator.GetComponent<Rigidbody2D>().transform.position;
+                            Vector3 startPosition = elevator.GetComponent<Rigidbody2D>().transform.position;
 
-                            newPosition5.y = startHeight;
+                            startPosition.y = startHeight;
 
-                            elevator.GetComponent<Rigidbody2D>().MovePosition(newPosition5);
+                            elevator.GetComponent<Rigidbody2D>().MovePosition(startPosition);
                             signal.SetSignal(false);
 
                         }

@@ -22,8 +22,8 @@ public class PGrapDoor : MonoBehaviour, IButton
     public GameObject elevator;
 
     public bool automatic;
-    private float startHeight;
-    private float endHeight;
+    private float closedX;
+    private float openX;
 
     private bool button;
     private GrapDoorState grapDoorState = GrapDoorState.WAIT;
@@ -39,10 +39,9 @@ public class PGrapDoor : MonoBehaviour, IButton
     {
         grapDoorState = GrapDoorState.CLOSE;
 
-        // Despite their names these hold x positions: closed is the starting x, open is the
-        // starting x plus width.
-        startHeight = elevator.GetComponent<Rigidbody2D>().transform.position.x;
-        endHeight = elevator.GetComponent<Rigidbody2D>().transform.position.x + width;
+        // Closed is the starting x, open is the starting x plus width.
+        closedX = elevator.GetComponent<Rigidbody2D>().transform.position.x;
+        openX = elevator.GetComponent<Rigidbody2D>().transform.position.x + width;
 
     }
 
@@ -76,12 +75,12 @@ public class PGrapDoor : MonoBehaviour, IButton
                 break;
             case GrapDoorState.CLOSE:
 
-                goalPosition.x = startHeight;
+                goalPosition.x = closedX;
 
                 break;
             case GrapDoorState.OPEN:
                 
-                goalPosition.x = endHeight;
+                goalPosition.x = openX;
 
                 break;
 

@@ -36,8 +36,8 @@ public class PPlattform : MonoBehaviour, IButton {
 
     [PreFabOverrideAttribute]
     public bool automatic;
-    private float startHeight;
-    private float endHeight;
+    private float startX;
+    private float endX;
     private bool button;
     private Signal signal;
     
@@ -61,16 +61,16 @@ public class PPlattform : MonoBehaviour, IButton {
             elevatorState = ElevatorState.UP;
             // The ends are stored in world x, but the steps move along this object's local right
             // axis. The two only agree when the object is not rotated.
-            startHeight = elevator.transform.position.x;
-            endHeight = elevator.transform.position.x + height;
+            startX = elevator.transform.position.x;
+            endX = elevator.transform.position.x + height;
 
 
         }
         if (height <= 0)
         {
             elevatorState = ElevatorState.DOWN;
-            endHeight = elevator.transform.position.x;
-            startHeight = elevator.transform.position.x + height;
+            endX = elevator.transform.position.x;
+            startX = elevator.transform.position.x + height;
         }
         signal = this.gameObject.GetComponentInChildren<Signal>();
 
@@ -99,31 +99,31 @@ public class PPlattform : MonoBehaviour, IButton {
 
                     // Each step moves speedFactor times the physics delta time; at 1 and 0.02 that
                     // is 0.02 units.
-                    Vector3 diffPosition = elevator.GetComponent<Rigidbody2D>().transform.position + this.transform.right * Time.deltaTime * speedFactor;
+                    Vector3 upPosition = elevator.GetComponent<Rigidbody2D>().transform.position + this.transform.right * Time.deltaTime * speedFactor;
 
                     // Overshooting is clamped to the end x, and then the platform waits before
                     // turning around.
-                    if (diffPosition.x > endHeight)
+                    if (upPosition.x > endX)
 				{
-                        Vector3 diffPosition2 = elevator.GetComponent<Rigidbody2D>().transform.position;
-                    diffPosition2.x = endHeight;
-                    elevator.GetComponent<Rigidbody2D>().MovePosition(diffPosition2);
+                        Vector3 endPosition = elevator.GetComponent<Rigidbody2D>().transform.position;
+                    endPosition.x = endX;
+                    elevator.GetComponent<Rigidbody2D>().MovePosition(endPosition);
                     elevatorState = ElevatorState.WAIT;
 					StartCoroutine(WaitUp());
 				}
 				else
 				{
-					elevator.GetComponent<Rigidbody2D>().MovePosition(diffPosition);
+					elevator.GetComponent<Rigidbody2D>().MovePosition(upPosition);
 				}
 				break;
 			case ElevatorState.DOWN:
-                        Vector3 diffPosition4 = elevator.GetComponent<Rigidbody2D>().transform.position - this.transform.right * Time.deltaTime * speedFactor;
-                        if (diffPosition4.x < startHeight)
+                        Vector3 downPosition = elevator.GetComponent<Rigidbody2D>().transform.position - this.transform.right * Time.deltaTime * speedFactor;
+                        if (downPosition.x < startX)
 				{
-                        Vector3 diffPosition5 = elevator.GetComponent<Rigidbody2D>().transform.position;
-                    diffPosition5.x = startHeight;
+                        Vector3 startPosition = elevator.GetComponent<Rigidbody2D>().transform.position;
+                    startPosition.x = startX;
                             
-                            elevator.GetComponent<Rigidbody2D>().MovePosition(diffPosition5);
+                            elevator.GetComponent<Rigidbody2D>().MovePosition(startPosition);
                     elevatorState = ElevatorState.WAIT;
 
 					StartCoroutine(WaitDown());
@@ -131,7 +131,7 @@ public class PPlattform : MonoBehaviour, IButton {
 				}
 				else
 				{
-					elevator.GetComponent<Rigidbody2D>().MovePosition(diffPosition4);
+					elevator.GetComponent<Rigidbody2D>().MovePosition(downPosition);
 
 				}
 
@@ -155,12 +155,12 @@ public class PPlattform : MonoBehaviour, IButton {
                             // Moves first and checks afterwards, so the clamp takes effect one
                             // step after going past the end.
                             elevator.GetComponent<Rigidbody2D>().MovePosition(elevator.GetComponent<Rigidbody2D>().transform.position + this.transform.right * Time.deltaTime * speedFactor);
-                            if (elevator.GetComponent<Rigidbody2D>().transform.position.x > endHeight)
+                            if (elevator.GetComponent<Rigidbody2D>().transform.position.x > endX)
                             {
-                                Vector3 diffPosition2 = elevator.GetComponent<Rigidbody2D>().transform.position;
+                                Vector3 endPosition = elevator.GetComponent<Rigidbody2D>().transform.position;
 
-                                diffPosition2.x = endHeight;
-                                elevator.GetComponent<Rigidbody2D>().MovePosition(diffPosition2);
+                                endPosition.x = endX;
+                                elevator.GetComponent<Rigidbody2D>().MovePosition(endPosition);
                                 elevatorState = ElevatorState.WAIT;
 
                                 StartCoroutine(WaitUp());
@@ -169,13 +169,13 @@ public class PPlattform : MonoBehaviour, IButton {
                             break;
                         case ElevatorState.DOWN:
                             elevator.GetComponent<Rigidbody2D>().MovePosition(elevator.GetComponent<Rigidbody2D>().transform.position - this.transform.right * Time.deltaTime * speedFactor);
-                            if (elevator.GetComponent<Rigidbody2D>().transform.position.x < startHeight)
+                            if (elevator.GetComponent<Rigidbody2D>().transform.position.x < startX)
                             {
-                                Vector3 diffPosition5 = elevator.GetComponent<Rigidbody2D>().transform.position;
+                                Vector3 startPosition = elevator.GetComponent<Rigidbody2D>().transform.position;
 
-                                diffPosition5.x = startHeight;
+                                startPosition.x = startX;
 
-                                elevator.GetComponent<Rigidbody2D>().MovePosition(diffPosition5);
+                                elevator.GetComponent<Rigidbody2D>().MovePosition(startPosition);
                                 elevatorState = ElevatorState.WAIT;
 
                                 StartCoroutine(WaitDown());
@@ -227,41 +227,41 @@ public class PPlattform : MonoBehaviour, IButton {
                 switch (elevatorState)
                 {
                     case ElevatorState.UP:
-                        Vector3 diffPosition = elevator.GetComponent<Rigidbody2D>().transform.position + this.transform.right * Time.deltaTime * speedFactor;
+                        Vector3 upPosition = elevator.GetComponent<Rigidbody2D>().transform.position + this.transform.right * Time.deltaTime * speedFactor;
                         // The signal is lit only while the platform is moving. At the end the
                         // platform is held in place and the signal goes off.
-                        if (diffPosition.x < endHeight)
+                        if (upPosition.x < endX)
                         {
                             signal.SetSignal(true);
 
-                            elevator.GetComponent<Rigidbody2D>().MovePosition(diffPosition);
+                            elevator.GetComponent<Rigidbody2D>().MovePosition(upPosition);
                         }
                         else
                         {
-                            Vector3 diffPosition2 = elevator.GetComponent<Rigidbody2D>().transform.position;
-                            diffPosition2.x = endHeight;
-                            elevator.GetComponent<Rigidbody2D>().MovePosition(diffPosition2);
+                            Vector3 endPosition = elevator.GetComponent<Rigidbody2D>().transform.position;
+                            endPosition.x = endX;
+                            elevator.GetComponent<Rigidbody2D>().MovePosition(endPosition);
                             signal.SetSignal(false);
 
                         }
                         break;
                     case ElevatorState.DOWN:
-                        Vector3 diffPosition4 = elevator.GetComponent<Rigidbody2D>().transform.position - this.transform.right * Time.deltaTime * speedFactor;
-                        if (diffPosition4.x > startHeight)
+                        Vector3 downPosition = elevator.GetComponent<Rigidbody2D>().transform.position - this.transform.right * Time.deltaTime * speedFactor;
+                        if (downPosition.x > startX)
                         {
                             signal.SetSignal(true);
 
-                            elevator.GetComponent<Rigidbody2D>().MovePosition(diffPosition4);
+                            elevator.GetComponent<Rigidbody2D>().MovePosition(downPosition);
 
                         }
                         else
                         {
-                            Vector3 diffPosition5 = elevator.GetComponent<Rigidbody2D>().transform.position;
+                            Vector3 startPosition = elevator.GetComponent<Rigidbody2D>().transform.position;
 
 
-                            diffPosition5.x = startHeight;
+                            startPosition.x = startX;
 
-                            elevator.GetComponent<Rigidbody2D>().MovePosition(diffPosition5);
+                            elevator.GetComponent<Rigidbody2D>().MovePosition(startPosition);
                             signal.SetSignal(false);
 
                         }
