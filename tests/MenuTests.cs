@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static TestGame;
 
-// The menu jobs, driven through the player's commands on the player's MenuScene.
+// The menu, driven through the player's commands on the player's MenuScene.
 public class MenuTests
 {
     static GameObject Find(string path) { return GameObject.Find(path); }
@@ -38,7 +38,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job1_StartLoadsSettingsRequestsAdsStartsMusicAndFadesInTheMainMenu()
+    public void StartLoadsSettingsRequestsAdsStartsMusicAndFadesInTheMainMenu()
     {
         TestGame.Start();
         Commands.Wait(0.1f);
@@ -60,7 +60,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job2_NavigationAndTheBackKey()
+    public void NavigationAndTheBackKey()
     {
         TestGame.Start();
         Commands.Click("MainMenu/Main/Play");
@@ -90,7 +90,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job3_WorldButtonsShowNumberAndSavedStars()
+    public void WorldButtonsShowNumberAndSavedStars()
     {
         TestGame.Start();
         Game.SetStars(1, 0, true);
@@ -104,7 +104,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job4_LevelButtonsUnlockByStarAndFadeIntoTheLevel()
+    public void LevelButtonsUnlockByStarAndFadeIntoTheLevel()
     {
         TestGame.Start();
         Game.SetStars(0, 0, true);
@@ -129,7 +129,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job5_SettingsSlideMusicSoundAndLanguage()
+    public void SettingsSlideMusicSoundAndLanguage()
     {
         TestGame.Start();
         Commands.Wait(0.1f);
@@ -165,7 +165,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job5_SavedMusicOffKeepsTheSongSilentAndTheToggleChecked()
+    public void SavedMusicOffKeepsTheSongSilentAndTheToggleChecked()
     {
         string prefs = TempPath("prefs.txt");
         TestGame.Start(prefs);
@@ -179,7 +179,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job6_ShareButtonsPassTheGameLinkToTheBridge()
+    public void ShareButtonsPassTheGameLinkToTheBridge()
     {
         TestGame.Start();
         Commands.Click("MainMenu/Main/Share");
@@ -200,7 +200,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job7_InfoAndQuitPopups()
+    public void InfoAndQuitPopups()
     {
         TestGame.Start();
         Commands.Click("MainMenu/Main/Info");
@@ -215,7 +215,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job8_AdsAdFreeAndMoreApps()
+    public void AdsAdFreeAndMoreApps()
     {
         TestGame.Start();
         Commands.Click("MainMenu/Main/AdFree");
@@ -231,7 +231,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job8_PaidAdFreeRemovesAdsForGood()
+    public void PaidAdFreeRemovesAdsForGood()
     {
         string prefs = TempPath("prefs.txt");
         TestGame.Start(prefs);
@@ -259,7 +259,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job9_RemoteAdFlagsAreSavedAndKeptWhenTheFileIsMissing()
+    public void RemoteAdFlagsAreSavedAndKeptWhenTheFileIsMissing()
     {
         string prefs = TempPath("prefs.txt");
         TestGame.Start(prefs, WebRoot("[CHARTBOOST]false\r\n[ADMOB]true\r\n", false));
@@ -278,7 +278,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job10_PromoBannerLoadsAndOpensItsLink()
+    public void PromoBannerLoadsAndOpensItsLink()
     {
         TestGame.Start();
         Commands.Wait(0.1f);
@@ -289,7 +289,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job10_PromoBannerHidesWhenImageOrLinkFails()
+    public void PromoBannerHidesWhenImageOrLinkFails()
     {
         string web = WebRoot("[CHARTBOOST]true\n[ADMOB]true\n", true);
         File.Delete(Path.Combine(web, "www.studio-promo.example", "egoads", "egoad-1.png"));
@@ -306,7 +306,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job11_BonusUnlocksAfterThePageAndFocusThenLoads()
+    public void BonusUnlocksAfterThePageAndFocusThenLoads()
     {
         TestGame.Start();
         Commands.Focus(false);
@@ -331,7 +331,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job12_AudioManagerPlaysNamedAndNumberedSounds()
+    public void AudioManagerPlaysNamedAndNumberedSounds()
     {
         TestGame.Start();
         Commands.Wait(0.1f);
@@ -343,7 +343,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job13_StarsPersistAcrossStarts()
+    public void StarsPersistAcrossStarts()
     {
         string prefs = TempPath("prefs.txt");
         TestGame.Start(prefs);

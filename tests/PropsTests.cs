@@ -34,7 +34,7 @@ public class PropsTests
     }
 
     [Fact]
-    public void Job7_LoadsInTheirGoalsSolveThem()
+    public void LoadsInTheirGoalsSolveThem()
     {
         Level();
         Commands.Move("Load", 52.1f, 0.1f);
@@ -82,7 +82,7 @@ public class PropsTests
     }
 
     [Fact]
-    public void Job8_HardHitsFillTheDamageBarAndFullDamageExplodesTheLoad()
+    public void HardHitsFillTheDamageBarAndFullDamageExplodesTheLoad()
     {
         Level();
         CCLoadNormal load = Get<CCLoadNormal>("Load");
@@ -119,7 +119,7 @@ public class PropsTests
     }
 
     [Fact]
-    public void Job11_ABodyOnAButtonDrivesItsTarget()
+    public void ABodyOnAButtonDrivesItsTarget()
     {
         Level();
         Transform lift = GameObject.Find("Elevator/Lift").transform;
@@ -158,7 +158,7 @@ public class PropsTests
     }
 
     [Fact]
-    public void Job12_ABodyInTheWaterSplashesFloatsAndLeaves()
+    public void ABodyInTheWaterSplashesFloatsAndLeaves()
     {
         Level();
         Water2D water = Get<Water2D>("Water");
@@ -177,7 +177,7 @@ public class PropsTests
     }
 
     [Fact]
-    public void Job13_TutorialsHideAfterButtonUseDragOrTime()
+    public void TutorialsHideAfterButtonUseDragOrTime()
     {
         Level();
         Assert.True(Active("Tasks/Task1/TutorialButton"));
@@ -201,7 +201,7 @@ public class PropsTests
     }
 
     [Fact]
-    public void Job13_Effects()
+    public void EffectsExplodeFadeFollowAndBuildTheirMeshes()
     {
         Level();
         Commands.Move("Crate", 82.9f, 0);                          // Boom: a hit harder than 3 blows the barrel up
@@ -240,7 +240,7 @@ public class PropsTests
     }
 
     [Fact]
-    public void Job14_EditorToolsInEditMode()
+    public void EditorToolsApplyTheirChangesInEditMode()
     {
         Level();
         Mesh waterMesh = Get<MeshFilter>("Water").sharedMesh;
