@@ -56,7 +56,7 @@ public class AudioManager : MonoBehaviour
     MySounds getSoundByName(string pName)
     {
         // A null entry name in the array would throw here.
-        MySounds s = Array.Find(mySounds, (gs => gs.name.Equals(pName)));
+        MySounds s = Array.Find(mySounds, (sound => sound.name.Equals(pName)));
         return s;
     }
 

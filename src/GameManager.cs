@@ -90,16 +90,16 @@ public class GameManager : MonoBehaviour
 			return pTextAsset.Split(new string[]{"\r\n", "\n"}, StringSplitOptions.None);
 		}
 		
-		static string GetValue(string[] plines, string pTag)
+		static string GetValue(string[] pLines, string pTag)
 		{
 			string result = string.Empty;
-			for(int i = 0; i<plines.Length; i++)
+			for(int i = 0; i<pLines.Length; i++)
 			{
 				// This is a plain substring match on the bare tag, and the first matching line
 				// wins.
-				if(plines[i].Contains(pTag))
+				if(pLines[i].Contains(pTag))
 				{
-					result = GetTag(plines[i],pTag);
+					result = GetTag(pLines[i],pTag);
 					return result;
 				}
 			}
@@ -138,10 +138,10 @@ public class GameManager : MonoBehaviour
 			WWWUseAdmob = bool.Parse(PlayerPrefs.GetString("WWWUseAdmob","true"));
 		}
 		
-		public void SetWWWAdmob(bool pSound)
+		public void SetWWWAdmob(bool pUseAdmob)
 		{
-			WWWUseAdmob = pSound;
-			PlayerPrefs.SetString("WWWUseAdmob", pSound.ToString());
+			WWWUseAdmob = pUseAdmob;
+			PlayerPrefs.SetString("WWWUseAdmob", pUseAdmob.ToString());
 		}
 		
 		public void GetWWWChartBoost()
@@ -149,10 +149,10 @@ public class GameManager : MonoBehaviour
 			WWWUseChartBoost = bool.Parse(PlayerPrefs.GetString("WWWUseChartBoost","true"));
 		}
 		
-		public void SetWWWChartBoost(bool pSound)
+		public void SetWWWChartBoost(bool pUseChartBoost)
 		{
-			WWWUseChartBoost = pSound;
-			PlayerPrefs.SetString("WWWUseChartBoost", pSound.ToString());
+			WWWUseChartBoost = pUseChartBoost;
+			PlayerPrefs.SetString("WWWUseChartBoost", pUseChartBoost.ToString());
 		}
 
         //getter setter
@@ -338,9 +338,9 @@ public class GameManager : MonoBehaviour
         bonus = bool.Parse(PlayerPrefs.GetString("b_temp", "false"));
     }
 
-    public void SetBonus(bool pSound)
+    public void SetBonus(bool pBonus)
     {
-        bonus = pSound;
+        bonus = pBonus;
         PlayerPrefs.SetString("b_temp", bonus.ToString());
     }
 
@@ -349,10 +349,10 @@ public class GameManager : MonoBehaviour
         useMusic = bool.Parse(PlayerPrefs.GetString("Music", "true"));
     }
 
-    public void SetMusic(bool pSound)
+    public void SetMusic(bool pMusic)
     {
-        useMusic = pSound;
-        PlayerPrefs.SetString("Music", pSound.ToString());
+        useMusic = pMusic;
+        PlayerPrefs.SetString("Music", pMusic.ToString());
     }
 
     public void GetAd()
